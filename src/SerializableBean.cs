@@ -6,7 +6,6 @@ using System.Reflection;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using System.Timers;
-using UnityEngine.UI;
 using System.Linq;
 using Object = UnityEngine.Object;
 
