@@ -169,7 +169,7 @@ public class GameData : SerializableBean{
 	}
 	public void USEBackItemNnm()
 	{
-		BackItemNum.addValue (1);
+		BackItemNum.addValue (-1);
 		Save ();
 	}
 }

@@ -90,7 +90,8 @@ public class PageGameOver:PageBase
 			}
 			
 			// Gold is read at press time: monster gold plus round gold, doubled only if isdouble
-			// is already true. Example: 120 + 380 gives 500, or 1000 doubled.
+			// is already true, plus 15% a level of skill 5. Example: 120 + 380 gives 500, or 1000
+			// doubled; at level 2, 650 or 1300.
 			LocalDataPrefs.gameData.ClearProgress ();
 			int monster=this.mainGame.getMonsterGold ();
 			int sumgold=this.mainGame.getSumGold ();
@@ -99,6 +100,7 @@ public class PageGameOver:PageBase
 			{
 				goldsum=goldsum*2;
 			}
+			goldsum+=(int)(goldsum*(LocalDataPrefs.gameData.skilllvs[5].getValue()*0.15f));
 			this.goldpage.setnumaniadd(new AntiCrackNum(goldsum));
 			// PlayCount is raised and the restart page is opened only after the closing animation
 			// ends.
