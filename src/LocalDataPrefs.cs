@@ -244,6 +244,7 @@ public class LocalDataPrefs
 	public static void  AddGole (AntiCrackNum value)
 	{
 		gameData.Gold.addValue (value.getValue ());
+		SaveGameData (gameData);
 	}
 
 	/**

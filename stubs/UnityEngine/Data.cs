@@ -165,7 +165,10 @@ namespace UnityEngine
             foreach (var o in objects)
             {
                 GameObject go = Child(root, o.child);
-                foreach (string typeName in o.types) go.AddComponent(ComponentType(typeName));
+                // "inactive" marks an object that the prefab holds switched off.
+                foreach (string typeName in o.types)
+                    if (typeName == "inactive") go.SetActive(false);
+                    else go.AddComponent(ComponentType(typeName));
             }
             foreach (var f in fields)
             {
