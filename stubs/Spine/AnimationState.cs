@@ -7,7 +7,6 @@ namespace Spine {
 
 	public class TrackEntry {
 		internal int trackIndex;
-		internal string name;
 		internal bool loop;
 		internal float startAt;		// seconds after the previous entry started (queued entries)
 		internal float time;		// seconds played
@@ -22,7 +21,7 @@ namespace Spine {
 		public event CompleteDelegate Complete;
 
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) {
-			TrackEntry entry = new TrackEntry { trackIndex = trackIndex, name = animationName, loop = loop };
+			TrackEntry entry = new TrackEntry { trackIndex = trackIndex, loop = loop };
 			tracks[trackIndex] = entry;
 			return entry;
 		}
@@ -30,7 +29,7 @@ namespace Spine {
 		// Queues after the track's last entry: delay > 0 counts from that entry's start, else from
 		// its end. On an empty track it starts after delay.
 		public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay) {
-			TrackEntry entry = new TrackEntry { trackIndex = trackIndex, name = animationName, loop = loop };
+			TrackEntry entry = new TrackEntry { trackIndex = trackIndex, loop = loop };
 			TrackEntry last;
 			if (!tracks.TryGetValue(trackIndex, out last)) {
 				entry.time = -System.Math.Max(delay, 0f);
@@ -61,10 +60,7 @@ namespace Spine {
 	}
 
 	public class Skeleton {
-		internal string skin;
-
 		public void SetSkin(string skinName) {
-			skin = skinName;
 		}
 
 		public void SetSlotsToSetupPose() {

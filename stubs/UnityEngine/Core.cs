@@ -9,24 +9,20 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
+        NotEditable = 8, HideAndDontSave = 61
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName) { }
-        public AddComponentMenu(string menuName, int order) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -50,7 +46,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public int GetInstanceID() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -59,10 +54,7 @@ namespace UnityEngine
             if (!IsNull(obj)) EngineLoop.pendingDestroys.Add((obj, Time.timeD + t));
         }
         public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object target) { }
 
-        public static Object Instantiate(Object original) { return Clone(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
         /// The copy is parented before any of its Awake runs (NGUITools.AddChild builds on this).
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
@@ -89,19 +81,6 @@ namespace UnityEngine
             int index = src.components.FindAll(c => c.GetType() == original.GetType()).IndexOf((Component)original);
             return target.components.FindAll(c => c.GetType() == original.GetType())[index];
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in EngineLoop.AllObjects(false)) if (type.IsInstanceOfType(o)) return o;
-            return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (Object o in EngineLoop.AllObjects(false)) if (o is T t) list.Add(t);
-            return list.ToArray();
-        }
     }
 
     public sealed class GameObject : Object
@@ -114,7 +93,6 @@ namespace UnityEngine
         /// Set on the roots of prefab templates: the description Instantiate builds copies from.
         internal PrefabDesc prefab;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool offScene)
         {
@@ -129,7 +107,6 @@ namespace UnityEngine
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public bool activeSelf { get { return _activeSelf; } }
         /// activeSelf of this object and all its parents, in or out of the scene.
         internal bool ActiveChain
@@ -152,7 +129,7 @@ namespace UnityEngine
             else if (was && !now) Deactivated();
         }
 
-        /// The object just became active in the hierarchy: Awake (once) and OnEnable, parents first.
+        /// The object just became active in the hierarchy: Awake (once), parents first.
         internal void Activated()
         {
             if (!activeInHierarchy || destroyed) return;
@@ -165,7 +142,7 @@ namespace UnityEngine
                 if (child.gameObject._activeSelf) child.gameObject.Activated();
         }
 
-        /// The object just went inactive in the hierarchy: OnDisable, coroutines stop.
+        /// The object just went inactive in the hierarchy: coroutines stop.
         internal void Deactivated()
         {
             foreach (Component c in components.ToArray())
@@ -178,8 +155,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (req.m_Type0 != null && GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
@@ -209,16 +185,6 @@ namespace UnityEngine
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t.parent)
-            {
-                if (!t.gameObject.ActiveChain) continue;
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -232,14 +198,6 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t) list.Add(t);
             foreach (Transform child in _transform.children) child.gameObject.Collect(list, includeInactive);
         }
-
-        /// The first active scene object of that name.
-        public static GameObject Find(string name)
-        {
-            foreach (Object o in EngineLoop.AllObjects(false))
-                if (o is GameObject go && go.activeInHierarchy && go.name == name) return go;
-            return null;
-        }
     }
 
     public class Component : Object
@@ -247,24 +205,15 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
     }
 
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform _parent;
-        Vector3 _euler;
-        bool _eulerValid = true;
         Quaternion _rotation = Quaternion.identity;
 
         public Vector3 localPosition { get; set; }
@@ -272,23 +221,18 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return _rotation; }
-            set { _rotation = value; _eulerValid = false; }
+            set { _rotation = value; }
         }
         public Vector3 localEulerAngles
         {
-            get { return _eulerValid ? _euler : _rotation.eulerAngles; }
             set
             {
-                _euler = new Vector3(Mathf.Repeat(value.x, 360f), Mathf.Repeat(value.y, 360f), Mathf.Repeat(value.z, 360f));
                 _rotation = Quaternion.Euler(value);
-                _eulerValid = true;
             }
         }
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
         public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -319,20 +263,6 @@ namespace UnityEngine
             _parent = null;
         }
 
-        public int GetSiblingIndex() { return _parent != null ? _parent.children.IndexOf(this) : EngineLoop.Roots.IndexOf(gameObject); }
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent.children.Remove(this);
-            _parent.children.Insert(Math.Max(0, Math.Min(index, _parent.children.Count)), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t._parent) if (t == p) return true;
-            return false;
-        }
 
         /// Finds a descendant by a path of names ("a/b/c"), inactive ones included.
         public Transform Find(string path)
@@ -347,7 +277,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
 
         public Matrix4x4 localToWorldMatrix
         {
@@ -357,24 +286,6 @@ namespace UnityEngine
                 return _parent != null ? _parent.localToWorldMatrix * m : m;
             }
         }
-        public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 inParent = _parent != null ? _parent.InverseTransformPoint(p) : p;
-            Vector3 v = Quaternion.Inverse(_rotation) * (inParent - localPosition);
-            Vector3 s = localScale;
-            return new Vector3(s.x != 0 ? v.x / s.x : 0, s.y != 0 ? v.y / s.y : 0, s.z != 0 ? v.z / s.z : 0);
-        }
-        public Vector3 position
-        {
-            get { return _parent != null ? _parent.TransformPoint(localPosition) : localPosition; }
-            set { localPosition = _parent != null ? _parent.InverseTransformPoint(value) : value; }
-        }
-        public Quaternion rotation
-        {
-            get { return _parent != null ? _parent.rotation * _rotation : _rotation; }
-            set { localRotation = _parent != null ? Quaternion.Inverse(_parent.rotation) * value : value; }
-        }
     }
 
     public class Behaviour : Component
@@ -383,32 +294,27 @@ namespace UnityEngine
         public bool enabled
         {
             get { return _enabled; }
-            set { if (_enabled != value) { _enabled = value; EnabledChanged(); } }
+            set { _enabled = value; }
         }
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
-        internal virtual void EnabledChanged() { }
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
-        internal enum Wait { Frame, Time, EndOfFrame, Other }
-        internal readonly MonoBehaviour owner;
+        internal enum Wait { Frame, Time, EndOfFrame }
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal Wait wait;
         internal int frame;
         internal double time;
-        internal Coroutine waitFor;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
+        internal Coroutine(IEnumerator routine) { stack.Push(routine); }
 
         internal bool Ready
         {
@@ -419,7 +325,6 @@ namespace UnityEngine
                 {
                     case Wait.Frame: return Time.frameCount >= frame;
                     case Wait.Time: return Time.frameCount >= frame && Time.timeD + 1e-5 >= time;
-                    case Wait.Other: return waitFor.done;
                     default: return false;
                 }
             }
@@ -445,7 +350,6 @@ namespace UnityEngine
                 frame = Time.frameCount + 1;
                 if (y is WaitForSeconds w) { wait = Wait.Time; time = Time.timeD + w.seconds; return; }
                 if (y is WaitForEndOfFrame) { wait = Wait.EndOfFrame; return; }
-                if (y is Coroutine c) { if (c.done) continue; wait = Wait.Other; waitFor = c; return; }
                 if (y is IEnumerator e2) { stack.Push(e2); continue; }
                 wait = Wait.Frame;
                 return;
@@ -455,7 +359,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started, onEnabled;
+        internal bool awoken, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -482,17 +386,10 @@ namespace UnityEngine
         internal void Wake()
         {
             if (!awoken) { awoken = true; Call("Awake"); }
-            if (enabled && !onEnabled && !destroyed && gameObject.activeInHierarchy) { onEnabled = true; Call("OnEnable"); }
         }
         internal void Sleep()
         {
-            if (onEnabled) { onEnabled = false; Call("OnDisable"); }
             StopAllCoroutines();
-        }
-        internal override void EnabledChanged()
-        {
-            if (enabled) { if (awoken && gameObject.activeInHierarchy) Wake(); }
-            else if (onEnabled) { onEnabled = false; Call("OnDisable"); }
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -502,13 +399,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(this, routine);
+            var co = new Coroutine(routine);
             coroutines.Add(co);
             EngineLoop.coroutines.Add(co);
             co.Advance();
             return co;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in coroutines) co.done = true;
@@ -521,10 +417,7 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeD;
-        public static float time { get { return (float)timeD; } }
         public static float deltaTime { get { return 1f / EngineLoop.FrameRate; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return (float)timeD; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -545,7 +438,7 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Step();
         }
 
-        /// One frame: Start/Update, FixedUpdate, coroutines, LateUpdate, OnGUI, end-of-frame
+        /// One frame: Start/Update, FixedUpdate, coroutines, OnGUI, end-of-frame
         /// coroutines, pending Destroys, then the mouse down/up flags reset.
         public static void Step()
         {
@@ -556,13 +449,12 @@ namespace UnityEngine
                 if (Live(mb) && !mb.started)
                 {
                     mb.started = true;
-                    if (mb.Call("Start") is IEnumerator routine) mb.StartCoroutine(routine);
+                    mb.Call("Start");
                 }
             Send(list, "Update");
             Send(list, "FixedUpdate");
             foreach (Coroutine co in coroutines.ToArray()) if (co.Ready) co.Advance();
             coroutines.RemoveAll(c => c.done);
-            Send(list, "LateUpdate");
             GUI.BeginFrame();
             Send(ActiveBehaviours(), "OnGUI");
             GUI.EndFrame();
@@ -644,7 +536,6 @@ namespace UnityEngine
             if (c.destroyed) return;
             if (c is MonoBehaviour mb)
             {
-                if (mb.onEnabled) { mb.onEnabled = false; mb.Call("OnDisable"); }
                 mb.StopAllCoroutines();
                 if (mb.awoken) mb.Call("OnDestroy");
             }

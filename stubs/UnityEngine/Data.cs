@@ -10,15 +10,11 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-
     public static class Application
     {
         public static string companyName { get { return "DefaultCompany"; } }
         public static string productName { get { return "Game"; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
 
         /// UNITY_PERSISTENT_DATA_PATH when set, else ~/.config/unity3d/&lt;company&gt;/&lt;product&gt;; created on use.
         public static string persistentDataPath
@@ -49,11 +45,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine(Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Error.WriteLine(Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
     }
@@ -110,7 +102,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {
@@ -256,15 +247,11 @@ namespace UnityEngine
             list.CopyTo(result);
             return result;
         }
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return (T[])FindObjectsOfTypeAll(typeof(T)); }
     }
 
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
-        public string text { get { return Encoding.UTF8.GetString(data); } }
         public byte[] bytes { get { return data; } }
     }
 
@@ -276,10 +263,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        byte[] raw;
         public TextureFormat format { get; private set; }
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             this.width = width;
@@ -288,9 +273,8 @@ namespace UnityEngine
         }
 
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
-        public void Apply() { }
         public void Compress(bool highQuality) { format = format == TextureFormat.RGB24 ? TextureFormat.DXT1 : TextureFormat.DXT5; }
-        public void LoadRawTextureData(byte[] data) { raw = data; }
+        public void LoadRawTextureData(byte[] data) { }
         public bool LoadImage(byte[] data)
         {
             if (!PngSize(data, out int w, out int h)) return false;
@@ -361,18 +345,13 @@ namespace UnityEngine
 
     /// Reads a local file (a path or a file:// URL) at once; isDone is true from the start.
     /// `yield return www` resumes the next frame.
-    public class WWW : IDisposable
+    public class WWW
     {
-        public string url { get; private set; }
         public byte[] bytes { get; private set; }
-        public string error { get; private set; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 string path = url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url;
@@ -381,15 +360,9 @@ namespace UnityEngine
             catch (Exception e)
             {
                 bytes = new byte[0];
-                error = e.Message;
             }
         }
 
-        public Texture2D texture
-        {
-            get { var t = new Texture2D(8, 8); LoadImageIntoTexture(t); return t; }
-        }
         public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
-        public void Dispose() { }
     }
 }

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Home = 278, Menu = 319 }
-
     /// The host sets the mouse; y grows upward on a 720 x 1280 screen.
     public static class Input
     {
-        static readonly bool[] held = new bool[7], down = new bool[7], up = new bool[7];
+        static readonly bool[] down = new bool[7], up = new bool[7];
 
         public static Vector3 mousePosition { get; set; }
 
@@ -16,18 +14,12 @@ namespace UnityEngine
         /// the end of the next EngineLoop.Step.
         public static void SetMouseButton(int button, bool pressed)
         {
-            held[button] = pressed;
             if (pressed) down[button] = true;
             else up[button] = true;
         }
 
-        public static bool GetMouseButton(int button) { return held[button]; }
         public static bool GetMouseButtonDown(int button) { return down[button]; }
         public static bool GetMouseButtonUp(int button) { return up[button]; }
-        public static int touchCount { get { return 0; } }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
 
         internal static void EndFrame()
         {
