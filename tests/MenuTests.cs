@@ -86,4 +86,19 @@ public class MenuTests
 			host.Quit();
 		}
 	}
+
+	[Fact]
+	public void ExampleSendsTheUmengLevelEvents()
+	{
+		using (GameHost host = new GameHost())
+		{
+			host.Start("Example");
+			Assert.True(GameHost.Has(host.Show(), "GUI \"StartLevel\" [button]"));
+			host.Do("tap StartLevel", "tap FinishLevel");
+			List<string> shown = host.Show();
+			Assert.True(GameHost.Has(shown, "Umeng: StartLevel your level name"));
+			Assert.True(GameHost.Has(shown, "Umeng: FinishLevel your level name"));
+			host.Quit();
+		}
+	}
 }
