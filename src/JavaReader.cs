@@ -116,12 +116,12 @@ public class JavaReader
 	}
 
 	/// <summary>
-	/// The written bytes decoded with Encoding.Default, as DataBase.isLegal decodes them for the
+	/// The written bytes decoded as UTF-8, as DataBase.isLegal decodes them for the
 	/// MD5 check.
 	/// </summary>
 	public string toString()
 	{
-		return Encoding.Default.GetString(toByteArray());
+		return Encoding.UTF8.GetString(toByteArray());
 	}
 
 	public void close()

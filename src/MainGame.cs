@@ -160,8 +160,8 @@ public class MainGame : MonoBehaviour {
 	void Update ()
 	{
 		if (isbattle) {
-			// The skip button is only there while the battle runs with no page over it.
-			btnskip.SetActive (!isskip && !PageManage.isPageOpen ());
+			// The skip button is only there while the battle still has heroes and no page is over it.
+			btnskip.SetActive (!isskip && newbattle.heromaps.Count > 0 && !PageManage.isPageOpen ());
 			return;
 		}
 		if (Input.GetMouseButtonDown (0)) {

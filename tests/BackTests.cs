@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Issue 5: back items, the video offer that gives one, and the gold bonus at game over.
+/// Back items, the video offer that gives one, and the gold bonus at game over.
 /// </summary>
 public class BackTests
 {

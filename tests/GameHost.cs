@@ -9,8 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Runs the built host example as its own process on a save folder, as a player would (GAPS §15):
-/// typed commands in, what `show` prints out.
+/// Runs the built host example as its own process on a save folder, as a player would:
+/// typed commands in, what `show` prints out. The game keeps its state in statics, so each run
+/// needs a process of its own.
 /// </summary>
 public sealed class GameHost : IDisposable
 {

@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Rules checked in the test process by calling the classes directly (GAPS §15). The move and merge
-/// rules are private to MainGame: PlayTests.SwipeMovesEachTileOneStepAndIsResumed plays them.
+/// Rules checked in the test process by calling the classes directly, with no host and no
+/// frames. The move and merge rules are private to MainGame:
+/// PlayTests.SwipeMovesEachTileOneStepAndIsResumed plays them.
 /// </summary>
 public class RulesTests
 {

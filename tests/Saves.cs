@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Prepares and reads a save folder through the game's own save code, run in the test process
-/// against the folder the host is then started on (GAPS §15).
+/// against the folder the host is then started on, so the host resumes that game.
 /// </summary>
 public static class Saves
 {

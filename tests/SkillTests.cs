@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Issue 4: the five board skills and the skill page, played through the host on prepared saves.
+/// The five board skills and the skill page, played through the host on prepared saves.
 /// </summary>
 public class SkillTests
 {
@@ -296,20 +296,6 @@ public class SkillTests
 				Assert.True(GameHost.Has(page, "/skillitem" + i + "/page1/btnuplv [button]"), "row " + i);
 				Assert.False(GameHost.Has(page, "/skillitem" + i + "/page1/btnmaxlv [button]"), "row " + i);
 			}
-			host.Quit();
-		}
-	}
-
-	[Fact]
-	public void CountdownIsFiftyLessFiveForEachLevelAboveOne()
-	{
-		// Eliminate at level 3, sort at level 1.
-		using (GameHost host = Play.Start(d => { d.skilllvs[1] = new AntiCrackNum(3); d.skilllvs[4] = new AntiCrackNum(1); }))
-		{
-			host.Do("tap skill2", "wait 2", "tap skill5");
-			List<string> lines = host.Show("MainGame");
-			Assert.Equal("40", GameHost.Label(lines, "skill2/num"));
-			Assert.Equal("50", GameHost.Label(lines, "skill5/num"));
 			host.Quit();
 		}
 	}

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>
-/// Issue 6: the unlock page lists the heroes and monsters reached so far.
+/// The unlock page lists the heroes and monsters reached so far.
 /// </summary>
 public class UnlockTests
 {

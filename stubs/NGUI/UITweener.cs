@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut, BackIn, BackOut, CircOut, ExpoIn, ExpoOut, QuarticIn, QuarticOut, SinIn }
+	public enum Method { Linear, EaseIn, EaseOut, BounceIn, BackIn, BackOut, CircOut, ExpoIn, ExpoOut, QuarticIn, QuarticOut, SinIn }
 	public enum Style { Once, Loop, PingPong, PingPongOne, PingPongTwo }
 
 	public Method method = Method.Linear;
@@ -91,9 +91,7 @@ public abstract class UITweener : MonoBehaviour {
 		switch (method) {
 			case Method.EaseIn: return f * f;
 			case Method.EaseOut: return 1f - (1f - f) * (1f - f);
-			case Method.EaseInOut: return f < 0.5f ? 2f * f * f : 1f - 2f * (1f - f) * (1f - f);
 			case Method.BounceIn: return 1f - BounceOut(1f - f);
-			case Method.BounceOut: return BounceOut(f);
 			case Method.BackIn: return f * f * ((s + 1f) * f - s);
 			case Method.BackOut: f -= 1f; return f * f * ((s + 1f) * f + s) + 1f;
 			case Method.CircOut: f -= 1f; return Mathf.Sqrt(1f - f * f);
