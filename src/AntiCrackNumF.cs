@@ -53,6 +53,7 @@ public class AntiCrackNumF{
 			bool isHaveIt=false;
 			float tempValue=0;
 			for(int i=0;i<maskCode.Length;i++){
+				isHaveIt=false;
 				tempValue=maskCode[i]-guardianCode[i];
 				for(int k=0;k<value_test.Length;k++){
 					if(tempValue==value_test[k]){
@@ -74,13 +75,14 @@ public class AntiCrackNumF{
 			
 			int level=0;
 			for(int i=0;i<value_weight.Length-1;i++){
-				if(value_weight[i+1]>value_weight[i]){
+				if(value_weight[i+1]>value_weight[level]){
 					level=i+1;
 				}
 			}
 			float realValue=value_test[level];
 			
-			setValue(realValue);
+			// The copies hold thousandths, so the chosen one is scaled back before setValue.
+			setValue(realValue/(float)1000);
 			return this.value/(float)1000;
 		}
 		return this.value/(float)1000;

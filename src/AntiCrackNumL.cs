@@ -56,6 +56,7 @@ public class AntiCrackNumL{
 			bool isHaveIt=false;
 			long tempValue=0;
 			for(int i=0;i<maskCode.Length;i++){
+				isHaveIt=false;
 				tempValue=maskCode[i]-guardianCode[i];
 				for(int k=0;k<value_test.Length;k++){
 					if(tempValue==value_test[k]){
@@ -77,7 +78,7 @@ public class AntiCrackNumL{
 			
 			int level=0;
 			for(int i=0;i<value_weight.Length-1;i++){
-				if(value_weight[i+1]>value_weight[i]){
+				if(value_weight[i+1]>value_weight[level]){
 					level=i+1;
 				}
 			}

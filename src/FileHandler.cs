@@ -39,7 +39,7 @@ public class FileHandler
     { 
          try 
           { 
-               FileStream f2 = file.Open(FileMode.Create, FileAccess.Write); 
+               using FileStream f2 = file.Open(FileMode.Create, FileAccess.Write); 
                f2.Write(data, 0, data.Length); 
                f2.Flush(); 
                f2.Close(); 
@@ -53,7 +53,7 @@ public class FileHandler
          byte[] bytes = null; 
          try 
           { 
-               FileStream f2 = file.OpenRead(); 
+               using FileStream f2 = file.OpenRead(); 
                bytes = new byte[f2.Length]; 
                f2.Read(bytes, 0, bytes.Length); 
                f2.Close(); 

@@ -218,11 +218,12 @@ public class Progress : SerializableBean{
 				cellLists.Add(cellobjs[i][j].value);
 			}
 		}
-		// These lists are stored by reference, so later changes the caller makes to them also show
-		// up in the saved progress.
+		// The bag and next lists are stored as copies, so the Clear calls above and in ClearCellData
+		// never empty the caller's lists. The other lists are stored by reference, so later changes
+		// the caller makes to them also show up in the saved progress.
 		this.skillNums = skillNums;
-		this.savecells = savecells;
-		this.nextcells = nextcells;
+		this.savecells = new List<int> (savecells);
+		this.nextcells = new List<int> (nextcells);
 		this.nextnum = nextnum;
 		
 		this.oldList = oldList;

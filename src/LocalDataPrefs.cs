@@ -323,9 +323,14 @@ public class LocalDataPrefs
 	/// record back the same way.
 	/// </summary>
 	public static void SaveGameData(GameData data){
+		byte[] bytes = data.getData ();
+		// A record that could not be written leaves the stored one as it was.
+		if (bytes == null) {
+			return;
+		}
 		DataBase database = new DataBase (Statics.mainArchivePath, "GameData");
 		database.setAntiCrack (true);
-		database.putByteArray (data.getData());
+		database.putByteArray (bytes);
 		database.storeRec ();
 	}
 

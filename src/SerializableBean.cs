@@ -24,6 +24,8 @@ public class SerializableBean
 	//类型定义
 	//结束类型
 	public const byte TYPE_END = 0xff;
+	//no value: the tag alone, with no payload
+	public const byte TYPE_NULL = 0xfe;
 	//boolean
 	public const byte TYPE_BOOLEAN = 0;
 	//byte
@@ -119,8 +121,8 @@ public class SerializableBean
 	}
 
 	/// <summary>
-	/// Returns the whole record as bytes. On IOException the trace is logged and null is returned,
-	/// so callers must check for null.
+	/// Returns the whole record as bytes. When write fails, or on IOException (its trace is logged),
+	/// null is returned, so callers must check for null.
 	/// </summary>
 	public byte[] getData()
 	{
@@ -130,7 +132,11 @@ public class SerializableBean
 			// The writer must be set up for binary output before write() runs, or there is no
 			// buffer to collect the bytes.
 			dos.initBinaryWrite();  
-			write(dos);
+			// A failed write leaves a partial record with no end marker, so no bytes are given.
+			if (!write(dos))
+			{
+				return null;
+			}
 			// Flush before toByteArray so buffered bytes are included.
 			dos.flush();  
 			byte[] data = dos.toByteArray();
@@ -212,8 +218,9 @@ public class SerializableBean
 				object o = field == null ? null : field.GetValue(this);
 
 				// A null field is replaced so that every public field still gets a tag. Strings
-				// become "", and other types get a new instance from this assembly. If that
-				// instance is still null, only a log line is written after the name.
+				// become "", arrays and Lists an empty one of their type, and other types get a new
+				// instance from this assembly. If that instance is still null, the name gets
+				// TYPE_NULL.
 				if (o == null && field != null)
 				{
 					if (field.FieldType == typeof(string))
@@ -226,7 +233,11 @@ public class SerializableBean
 					else
 					{
 						string typeName = field.FieldType.FullName;
-						o = this.GetType().Assembly.CreateInstance(typeName);
+						o = field.FieldType.IsArray ? Array.CreateInstance(field.FieldType.GetElementType(), 0) : this.GetType().Assembly.CreateInstance(typeName);
+						if (o == null && typeName.StartsWith("System.Collections.Generic.List"))
+						{
+							o = Activator.CreateInstance(field.FieldType);
+						}
 					}
 				}
 
@@ -651,12 +662,14 @@ public class SerializableBean
 				}
 				else if (o != null)
 				{
-					// Types with no tag get the name only, with no tag byte. This leaves the
-					// reader to take the next bytes as the tag.
+					// Types with no tag get TYPE_NULL and no value, so the reader takes just that
+					// byte and stays in step with the entries after it.
+					dou.writeByte(TYPE_NULL);
 					Debug.Log("未知类型===" + o.GetType());
 				}
 				else
 				{
+					dou.writeByte(TYPE_NULL);
 					Debug.Log("null   " + field.Name);
 				}
 			}
@@ -729,8 +742,8 @@ public class SerializableBean
 					string typeName = field.FieldType.FullName;
 					// CreateInstance searches only this class's assembly. Framework types such as
 					// List are not found there and come back null, hence the generic fallback
-					// below.
-					o = this.GetType().Assembly.CreateInstance(typeName);
+					// below. An array has no parameterless constructor, so it starts empty.
+					o = field.FieldType.IsArray ? Array.CreateInstance(field.FieldType.GetElementType(), 0) : this.GetType().Assembly.CreateInstance(typeName);
 
 					if (o == null && field.FieldType.FullName.StartsWith("System.Collections.Generic.List"))
 					{
@@ -809,14 +822,16 @@ public class SerializableBean
 					}
 					else
 					{
-						// The length is read but not needed, because the nested read stops at its
-						// own end marker.
-						int len = dis.readInt();
+						// The nested record is read from its own bytes, so a fault inside it cannot
+						// move the parent off its next entry.
+						int len = readLength(dis);
+						byte[] bs = new byte[len];
+						dis.readFully(bs);
 
-						// The type is looked up by its short Name, so the nested type must be
-						// findable under that name in this assembly.
-						SerializableBean bean = (SerializableBean)o.GetType().Assembly.CreateInstance(o.GetType().Name);
-						((SerializableBean)bean).read(dis);
+						// The type is looked up by its full name, so a type in a namespace or nested
+						// in another class is found too.
+						SerializableBean bean = (SerializableBean)o.GetType().Assembly.CreateInstance(o.GetType().FullName);
+						((SerializableBean)bean).read(bs);
 						result = bean;
 					}
 				}
@@ -970,8 +985,8 @@ public class SerializableBean
 
 				else if (type == TYPE_BEAN_ARRAY)
 				{
-					// Beans are placed into the existing array slot by slot. The count read here
-					// is not checked against the array's length.
+					// Beans are placed into the existing array slot by slot. An array shorter than
+					// the count read here is grown to it first.
 					int len = dis.readInt();
 					if (o == null)
 					{
@@ -985,23 +1000,22 @@ public class SerializableBean
 					else
 					{
 						object[] beans = (object[])o;
+						if (beans.Length < len)
+						{
+							object[] grown = (object[])Array.CreateInstance(o.GetType().GetElementType(), len);
+							beans.CopyTo(grown, 0);
+							beans = grown;
+						}
 						for (int i = 0; i < len; i++)
 						{
-							// A slot that is null in the current array has no type to build, so
-							// its record is skipped by its length.
-							if (beans[i] == null)
-							{
-								int len2 = readLength(dis);
-								byte[] bs = new byte[len2];
-								dis.readFully(bs);
-							}
-							else
-							{
-								int len2 = dis.readInt();
-								SerializableBean bean = (SerializableBean)o.GetType().Assembly.CreateInstance(beans[i].GetType().Name);
-								((SerializableBean)bean).read(dis);
-								beans[i] = bean;
-							}
+							// A slot that is null in the current array takes a bean of the array's
+							// element type. Each record is read from its own bytes.
+							int len2 = readLength(dis);
+							byte[] bs = new byte[len2];
+							dis.readFully(bs);
+							SerializableBean bean = (SerializableBean)Activator.CreateInstance(beans[i] == null ? o.GetType().GetElementType() : beans[i].GetType());
+							((SerializableBean)bean).read(bs);
+							beans[i] = bean;
 						}
 						result = beans;
 					}
@@ -1220,28 +1234,30 @@ public class SerializableBean
 								{
 									((List<string>)temp).Add(dis.readUTF());
 								}
-								else if (type == TYPE_ANTI_CRACK_NUM_ARRAYLIST)
+								else if (type2 == TYPE_ANTI_CRACK_NUM_ARRAYLIST)
 								{
 									((List<AntiCrackNum>)temp).Add(new AntiCrackNum(dis.readInt()));
 								}
-								else if (type == TYPE_ANTI_CRACK_NUMF_ARRAYLIST)
+								else if (type2 == TYPE_ANTI_CRACK_NUMF_ARRAYLIST)
 								{
 									((List<AntiCrackNumF>)temp).Add(new AntiCrackNumF(dis.readFloat()));
 								}
-								else if (type == TYPE_ANTI_CRACK_NUML_ARRAYLIST)
+								else if (type2 == TYPE_ANTI_CRACK_NUML_ARRAYLIST)
 								{
 									((List<AntiCrackNumL>)temp).Add(new AntiCrackNumL(dis.readLong()));
 								}
 								else if (type2 == TYPE_BEAN_ARRAYLIST)
 								{
-									// The prefix is read and the nested read stops at its end
-									// marker.
-									int len2 = dis.readInt();
+									// Each element is read from its own bytes, so a fault inside
+									// one cannot move the list off its next element.
+									int len2 = readLength(dis);
+									byte[] bs = new byte[len2];
+									dis.readFully(bs);
 									// The generic argument's full name is used, so the element
 									// type must live in this assembly.
 									string name = field.FieldType.GetGenericArguments()[0].ToString();
 									object tempObj = this.GetType().Assembly.CreateInstance(name);
-									((SerializableBean)tempObj).read(dis);
+									((SerializableBean)tempObj).read(bs);
 									((System.Collections.IList)temp).Add(tempObj);
 								}
 							}
@@ -1291,7 +1307,12 @@ public class SerializableBean
 		System.IO.MemoryStream stream = new System.IO.MemoryStream();
 		System.IO.BinaryWriter subdos = new System.IO.BinaryWriter(stream);
 		subdou.setBinaryWriter(subdos);
-		bean.write(subdou);
+		// A nested bean that fails part way fails the parent's write too, rather than leave a
+		// partial record inside it.
+		if (!bean.write(subdou))
+		{
+			throw new IOException("bean not written: " + bean.GetType());
+		}
 		// The bytes are taken before the writer is closed, since closing the stream discards
 		// access to its contents.
 		byte[] subdata = subdou.toByteArray();
