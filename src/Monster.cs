@@ -91,6 +91,10 @@ public class Monster : RoleBase
         // Shadow is scaled by the ratio of monster width to shadow width, capped at 1.5 so large
         // monsters do not get oversized shadows.
         float dis = ssimg.GetAtlasSprite().width / yc;
+        if (dis>1.5f)
+        {
+            dis = 1.5f;
+        }
         float shax = 6;
         float shay = 0;
         if(id==1)
@@ -104,10 +108,6 @@ public class Monster : RoleBase
             shadow.transform.localPosition = new Vector3(shax, shay, 0);
         }
 
-        if (dis>1.5f)
-        {
-            dis = 1.5f;
-        }
         shadow.transform.localScale = new Vector3(dis, dis,dis);
     }
 

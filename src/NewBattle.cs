@@ -284,6 +284,11 @@ public class NewBattle : MonoBehaviour
 		this.sceneLogic.startBattle(delegate
 		{
 			this.isbattlebegin = true;
+			// No hero is left to regroup: the run starts now, so BattleLogic ends the battle.
+			if (this.heromaps.Count <= 0)
+			{
+				this.isbattlestartrun = true;
+			}
 		});
 		this.jihe();
 		MusicPlayer.getInstance().playerBattle();
@@ -410,7 +415,7 @@ public class NewBattle : MonoBehaviour
 	/// <summary>
 	/// Destroys heroes with id 2 or lower and re-keys the survivors 0..n-1 in a row spaced 70 units
 	/// apart. Afterward the map no longer matches cell indices. With no survivors, jihecount stays
-	/// 0 and the march never starts.
+	/// 0 and begin starts the run once the gates open.
 	/// </summary>
 	private void jihe()
 	{

@@ -194,6 +194,12 @@ public class PageGold : MonoBehaviour
                     tp.method = UITweener.Method.BackOut;
                     tp.SetOnFinished(delegate ()
                     {
+                        // callback fires once, when the last of the 30 coins has landed.
+                        gnum++;
+                        if (gnum == 30 && callback != null)
+                        {
+                            callback();
+                        }
                         Destroy(go);
                     });
 

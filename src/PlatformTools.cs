@@ -225,6 +225,7 @@ public static void FindGameObject(){
 			WWW www = new WWW(path);
 			while(!www.isDone);
 			streamingAssets=www.bytes;
+			www.Dispose();
 		}catch(Exception e){
 			Debug.Log("未读取到文件="+path);
 			return null;
@@ -249,6 +250,7 @@ public static void FindGameObject(){
 			WWW www = new WWW(path);
 			while(!www.isDone);
 			streamingAssets=www.bytes;
+			www.Dispose();
 		}catch(Exception e){
 			Debug.Log("未读取到文件="+path);
 			return null;
@@ -264,8 +266,8 @@ public static void FindGameObject(){
 	public static void StreamingAssetsCopyTo(string path,string topath){
 		byte[] datas=getStreamingAssetsBytes(path);
 		FileHandler file=new FileHandler(topath);
-		// An existing target file is never overwritten.
-		if(!file.exist()){
+		// An existing target file is never overwritten, and a failed read writes nothing.
+		if(datas!=null && !file.exist()){
 			file.create();
 			file.write(datas);
 		}
@@ -319,10 +321,10 @@ public static void FindGameObject(){
  * 顶部物体物体需要为Panel
  */
 public static void addObjTopObj(GameObject topObj,GameObject baseObj){
-	// Top panels are renumbered starting from base's highest depth, so the lowest top panel shares
-	// that depth. For example, base depths 0, 3, 5 with top panels 1, 2 gives top depths 5 and 6.
+	// Top panels are renumbered starting just above base's highest depth. For example, base depths
+	// 0, 3, 5 with top panels 1, 2 gives top depths 6 and 7.
 	int baseMaxDeath=getPanelMaxDeath(baseObj);
-	orderPanelDeath(topObj,baseMaxDeath);
+	orderPanelDeath(topObj,baseMaxDeath+1);
 }
 
 /**获取物体子类层级最大值*/

@@ -263,9 +263,9 @@ public class SkillItem : MonoBehaviour {
 
     void startSpineAni(){
         spineani.gameObject.SetActive(true);
-        spineani.AnimationState.SetAnimation(0, "animation", false);
-        // When the Spine clip ends, it is hidden and the flash sequence starts.
-        spineani.state.Complete += delegate(Spine.TrackEntry trackEntry) {
+        Spine.TrackEntry entry = spineani.AnimationState.SetAnimation(0, "animation", false);
+        // When this play of the Spine clip ends, it is hidden and the flash sequence starts.
+        entry.Complete += delegate(Spine.TrackEntry trackEntry) {
             spineani.gameObject.SetActive(false);
             startlvani();
         };

@@ -215,6 +215,7 @@ public class SoundPlayer : MonoBehaviour
         {
             AudioSource source = gameObject.AddComponent<AudioSource>();
             sourceList.Add(source);
+            addAudioMixer(source);
         }
     }
 

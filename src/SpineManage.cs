@@ -60,7 +60,8 @@ public class SpineManage  {
 
 	/// <summary>
 	/// Dictionary.Add throws on a duplicate key, so a second call to init throws. Only the first
-	/// name also loads textures "2" and "3". loadSpineData looks up only the unsuffixed texture.
+	/// name also loads textures "2" and "3", the further pages of its atlas, which loadSpineData
+	/// hands to the atlas with the first.
 	/// </summary>
 	public static void init ()
 	{
@@ -151,7 +152,13 @@ public class SpineManage  {
 
 		Texture2D texture=null;
 		listTexture2d.TryGetValue (str, out texture);
-		AtlasAsset atlasas = AtlasAsset.CreateRuntimeInstance (textasst1, new Texture2D[]{ texture}, Shader.Find ("Spine/Skeleton"), true);
+		// Further pages of the atlas ("2", "3"), where init loaded them, follow the first.
+		List<Texture2D> textures = new List<Texture2D> { texture };
+		Texture2D page = null;
+		for (int i = 2; listTexture2d.TryGetValue (str + i, out page); ++i) {
+			textures.Add (page);
+		}
+		AtlasAsset atlasas = AtlasAsset.CreateRuntimeInstance (textasst1, textures.ToArray (), Shader.Find ("Spine/Skeleton"), true);
 
 		asset = SkeletonDataAsset.CreateRuntimeInstance(textjson, new AtlasAsset[]{atlasas}, true,1);
 		SkeletonDataAsset tempAsset = null;

@@ -587,6 +587,9 @@ public class Tool : MonoBehaviour
         float dx = (tox - x);
         float dy = (toy - y);
         float total = Mathf.Abs(dx) + Mathf.Abs(dy);
+        // Already at the target: no speed.
+        if (total == 0)
+            return speeds;
         speeds[0] = dx / total * linerSpeed;
         speeds[1] = dy / total * linerSpeed;
         return speeds;
@@ -650,7 +653,7 @@ public class Tool : MonoBehaviour
 		 * 其中vlaueTypeMin是一个无限接近0.0的精度，根据需求调整
 		 */
         double vlaueTypeMin = 0.0001;
-        if (Mathf.Abs((int)(S_ABC - S)) < vlaueTypeMin)
+        if (Mathf.Abs((float)(S_ABC - S)) < vlaueTypeMin)
             return true;
         else
             return false;
@@ -681,7 +684,7 @@ public class Tool : MonoBehaviour
         x3 = bulletX + shotWidth;
         y3 = bulletY;
         /* 带入公式得：二次项前系数 */
-        curve[1] = ((y1 - y3) * (x1 * x1 - x2 * x2) - (y1 - y2) * (x1 * x1 - x3 * x3))
+        curve[1] = (float)((y1 - y3) * (x1 * x1 - x2 * x2) - (y1 - y2) * (x1 * x1 - x3 * x3))
         / ((x1 - x3) * (x1 * x1 - x2 * x2) - (x1 - x2) * (x1 * x1 - x3 * x3));
         /* 带入公式得：一次项前系数 */
         curve[0] = (y1 - y2 - curve[1] * (x1 - x2)) / (x1 * x1 - x2 * x2);

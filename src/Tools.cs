@@ -55,6 +55,8 @@ public class Tools{
 		tex.ReadPixels(new Rect(scrX, scrY, width, height), 0, 0, true);  
 		byte[] imagebytes = tex.EncodeToPNG();  //将屏幕内容生成图片  
 		tex.Compress(false);  
+		// Only the PNG bytes are kept, so the texture is freed.
+		UnityEngine.Object.Destroy(tex);
 		
 		string imgPath=string.Empty;
 		if(path==null){

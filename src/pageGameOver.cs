@@ -113,6 +113,8 @@ public class PageGameOver:PageBase
 		UIEventListener.Get (this.btndouble.gameObject).onClick += (GameObject obj) => {
 			SoundPlayer.getInstance().playBtnSound();
 			if (!this.isbtndouble){
+			// Blocks further taps while the ad runs; only a failed ad clears it again.
+			this.isbtndouble=true;
 			// Code 0 pays out. Code 2 hides the button with no reward. Any other code shows a tip
 			// and leaves the button in place.
 			AdmobUitl.Instance.showAdmob(delegate(int code) {
@@ -135,7 +137,6 @@ public class PageGameOver:PageBase
 						this.isbtndouble=false;
 					}
 				});
-				this.isbtndouble=false;
 			}
 		};
 

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Rules checked in the test process by calling the classes directly, with no host and no
-/// frames. The move and merge rules are private to MainGame:
+/// Rules checked in the test process by calling the classes directly, with no host; only the
+/// coin burst steps frames. The move and merge rules are private to MainGame:
 /// PlayTests.SwipeMovesEachTileOneStepAndIsResumed plays them.
 /// </summary>
 public class RulesTests
@@ -132,5 +132,49 @@ public class RulesTests
 			cell.setDouleValue();
 			Assert.Equal(c[1], cell.value);
 		}
+	}
+
+	[Fact]
+	public void TriangleTestAndShotCurveKeepFractions()
+	{
+		Vector2 a = new Vector2(0, 0), b = new Vector2(10, 0), c = new Vector2(0, 10);
+		// Just past the long side, the three parts sum to 50.625 against 50.
+		Assert.False(Tool.inTriangle(new Vector2(5, 5.0625f), a, b, c));
+		Assert.True(Tool.inTriangle(new Vector2(5, 4), a, b, c));
+		// From (0, 0), 10 wide and 4 high (y grows downward): through (5, -4) and back to (10, 0).
+		float[] k = Tool.parseCurve(0, 0, 10, 4);
+		foreach (float[] p in new[] { new[] { 0f, 0f }, new[] { 5f, -4f }, new[] { 10f, 0f } })
+		{
+			Assert.Equal(p[1], k[0] * p[0] * p[0] + k[1] * p[0] + k[2], 3);
+		}
+	}
+
+	[Fact]
+	public void TopPanelsDrawAboveTheBasesHighestPanel()
+	{
+		GameObject bottom = new GameObject("base");
+		bottom.AddComponent<UIPanel>().depth = 5;
+		GameObject top = new GameObject("top");
+		top.AddComponent<UIPanel>().depth = 1;
+		GameObject child = new GameObject("child");
+		child.transform.parent = top.transform;
+		child.AddComponent<UIPanel>().depth = 2;
+		PlatformTools.addObjTopObj(top, bottom);
+		Assert.Equal(new[] { 6, 7 }, top.GetComponentsInChildren<UIPanel>(true).Select(p => p.depth));
+	}
+
+	[Fact]
+	public void CoinBurstCallsBackOnceWhenTheLastCoinLands()
+	{
+		System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", GameHost.NewSaveDir());
+		Prefabs.init();
+		PageGold gold = Object.Instantiate(Prefabs.getPreObj(Prefabs.PageGold)).GetComponent<PageGold>();
+		int calls = 0;
+		gold.GoldAni(Vector3.zero, delegate() { calls++; });
+		// The last coin starts at 0.28 s, falls 0.5 s and flies 0.5 s.
+		EngineLoop.Run(1f);
+		Assert.Equal(0, calls);
+		EngineLoop.Run(1f);
+		Assert.Equal(1, calls);
 	}
 }

@@ -12,13 +12,14 @@ namespace Spine {
 		internal float time;		// seconds played
 		internal bool completed;
 		internal TrackEntry next;
+
+		// Raised when this non-looping entry has played for one second.
+		public event CompleteDelegate Complete;
+		internal void OnComplete() { if (Complete != null) Complete(this); }
 	}
 
 	public class AnimationState {
 		Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
-
-		// Raised when a non-looping animation has played for one second.
-		public event CompleteDelegate Complete;
 
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) {
 			TrackEntry entry = new TrackEntry { trackIndex = trackIndex, loop = loop };
@@ -47,7 +48,7 @@ namespace Spine {
 				entry.time += delta;
 				if (!entry.loop && !entry.completed && entry.time >= 1f - 0.0001f) {
 					entry.completed = true;
-					if (Complete != null) Complete(entry);
+					entry.OnComplete();
 				}
 				TrackEntry current;
 				if (entry.next != null && entry.time >= entry.next.startAt

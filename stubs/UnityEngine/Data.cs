@@ -364,5 +364,6 @@ namespace UnityEngine
         }
 
         public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
+        public void Dispose() { }
     }
 }
