@@ -174,15 +174,15 @@ public class CellObj : MonoBehaviour {
 	}
 	public void resetdep()
 	{
-		setdepOpera (4);
+		setdepOpera (DepManage.celldep);
 	}
 	/// <summary>
-	/// Depth 2 hides the cell background. Any other depth shows it.
+	/// The operation depth hides the cell background. Any other depth shows it.
 	/// </summary>
 	public void setdepOpera(int dep)
 	{
 		uipanel.depth = dep;
-		if(dep == 2)
+		if(dep == DepManage.operdep)
 		{
 			cellbg.SetActive(false);
 		}else
@@ -416,7 +416,7 @@ public class CellObj : MonoBehaviour {
 	void lvupani1(float scalevalue,int olddep)
 	{
 		gameObject.transform.localScale = new Vector3(1,1,1);
-		TweenScale tr1 = TweenScale.Begin(gameObject.gameObject,0.5f,new Vector3(scalevalue,scalevalue,scalevalue));
+		TweenScale tr1 = TweenScale.Begin(gameObject,0.5f,new Vector3(scalevalue,scalevalue,scalevalue));
 		tr1.method = UITweener.Method.ExpoOut;
 		tr1.SetOnFinished(delegate() {
 			tr1.RemoveOnFinished();
@@ -429,7 +429,7 @@ public class CellObj : MonoBehaviour {
 	{
 		// The negative x scale mirrors the tile, and the tween flips it back while it grows.
 		gameObject.transform.localScale = new Vector3(-scalevalue,scalevalue,scalevalue);
-		TweenScale tr2 = TweenScale.Begin(gameObject.gameObject,0.5f,new Vector3(scalevalue,scalevalue,scalevalue));
+		TweenScale tr2 = TweenScale.Begin(gameObject,0.5f,new Vector3(scalevalue,scalevalue,scalevalue));
 		tr2.method = UITweener.Method.ExpoOut;
 		tr2.SetOnFinished(delegate() {
 			tr2.method = UITweener.Method.EaseIn;
@@ -466,7 +466,7 @@ public class CellObj : MonoBehaviour {
 	{
 		// Scale, depth and rotation are reset before endSkill, so the cell is back to normal when
 		// the skill ends.
-		TweenScale tr3 = TweenScale.Begin(gameObject.gameObject,0.2f,new Vector3(1f,1f,1f));
+		TweenScale tr3 = TweenScale.Begin(gameObject,0.2f,new Vector3(1f,1f,1f));
 		tr3.method = UITweener.Method.BounceIn;
 		tr3.SetOnFinished(delegate() {
 			transform.localScale = new Vector3(1,1,1);

@@ -39,7 +39,7 @@ public class Hero : RoleBase
         smokeani = transform.Find("obj/smokeani").GetComponent<UISprite>();
         heroTip = NGUITools.AddChild(gameObject, Prefabs.getPreObj(Prefabs.HeroTip)).GetComponent<HeroTip>();
         heroTip.gameObject.SetActive(false);
-        heroobj = gameObject.transform.Find("obj").gameObject;
+        heroobj = transform.Find("obj").gameObject;
     }
     /// <summary>
     /// 开始
@@ -330,9 +330,9 @@ public class Hero : RoleBase
         img.SetWhite();
         // Flashes white for 0.05 seconds as hit feedback; this runs even after die has started its
         // destroy tween.
-        StartCoroutine(init1());
+        StartCoroutine(endHitFlash());
     }
-    IEnumerator init1()
+    IEnumerator endHitFlash()
     {
         yield return new WaitForSeconds(0.05f);
         img.SetNormal();

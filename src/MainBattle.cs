@@ -25,10 +25,10 @@ public class MainBattle : MonoBehaviour
 
 	private void Awake()
 	{
-		this.roleroot = base.transform.Find("roles").gameObject;
-		this.hpaniroot = base.transform.Find("hpani").gameObject;
-		this.monsterroot = base.transform.Find("monster").gameObject;
-		this.sceneLogic = base.transform.Find("Scene").GetComponent<SceneLogic>();
+		this.roleroot = transform.Find("roles").gameObject;
+		this.hpaniroot = transform.Find("hpani").gameObject;
+		this.monsterroot = transform.Find("monster").gameObject;
+		this.sceneLogic = transform.Find("Scene").GetComponent<SceneLogic>();
 	}
 
 	private void Start()
@@ -53,8 +53,7 @@ public class MainBattle : MonoBehaviour
 			this.isbegin = true;
 			foreach (KeyValuePair<int, Hero> keyValuePair in this.heronums)
 			{
-				Hero value = keyValuePair.Value;
-				value.startRun();
+				keyValuePair.Value.startRun();
 			}
 		});
 	}
@@ -67,18 +66,18 @@ public class MainBattle : MonoBehaviour
 	{
 		if (this.heronums.Count <= 0 || this.isBattleEnd)
 		{
-			UnityEngine.MonoBehaviour.print("战斗结束");
+			print("战斗结束");
 			this.isbegin = false;
 		}
 		else
 		{
 			this.sceneLogic.logicPostion();
 			this.monster.movelogic();
-			Vector3 localPosition = this.monster.transform.localPosition;
-			Vector3 localPosition2 = this.fristHero.transform.localPosition;
+			Vector3 monsterpos = this.monster.transform.localPosition;
+			Vector3 heropos = this.fristHero.transform.localPosition;
 			// isAttackEnd latches on the first frame the monster comes within 50 units of the lead
 			// hero. It stays set until refreAttack() clears it.
-			if (!this.isAttackEnd && Tool.getDiatanceFVecter(localPosition, localPosition2) < 50f)
+			if (!this.isAttackEnd && Tool.getDiatanceFVecter(monsterpos, heropos) < 50f)
 			{
 				this.isAttackEnd = true;
 			}
@@ -230,22 +229,22 @@ public class MainBattle : MonoBehaviour
 			Hero hero;
 			if (!this.heronums.TryGetValue(keyValuePair.Key, out hero))
 			{
-				Hero component = NGUITools.AddChild(this.roleroot, Prefabs.getPreObj("prefab/battle/Hero")).GetComponent<Hero>();
-				component.setId(keyValuePair.Value.getId());
-				component.initPos();
-				component.index = keyValuePair.Key;
-				this.heronums.Add(keyValuePair.Key, component);
+				Hero newhero = NGUITools.AddChild(this.roleroot, Prefabs.getPreObj(Prefabs.battleHero)).GetComponent<Hero>();
+				newhero.setId(keyValuePair.Value.getId());
+				newhero.initPos();
+				newhero.index = keyValuePair.Key;
+				this.heronums.Add(keyValuePair.Key, newhero);
 				// The new hero starts off-screen at x = -500 and slides to its own position over
 				// 0.5 s.
-				component.transform.localPosition = new Vector3(-500f, component.localy);
-				TweenPosition tweenPos = TweenPosition.Begin(component.gameObject, 0.5f, new Vector3(component.localx, component.localy));
+				newhero.transform.localPosition = new Vector3(-500f, newhero.localy);
+				TweenPosition tweenPos = TweenPosition.Begin(newhero.gameObject, 0.5f, new Vector3(newhero.localx, newhero.localy));
 				tweenPos.SetOnFinished(delegate()
 				{
 					tweenPos.RemoveOnFinished();
 				});
 				if (this.fristHero == null)
 				{
-					this.fristHero = component;
+					this.fristHero = newhero;
 				}
 			}
 			else if (keyValuePair.Value.getId() > hero.id)
@@ -276,7 +275,7 @@ public class MainBattle : MonoBehaviour
 
 	public void InitMonster()
 	{
-		this.monster = NGUITools.AddChild(this.monsterroot, Prefabs.getPreObj("prefab/battle/Monster")).GetComponent<Monster>();
+		this.monster = NGUITools.AddChild(this.monsterroot, Prefabs.getPreObj(Prefabs.battleMonster)).GetComponent<Monster>();
 		this.monster.initMonster(this.mid);
 		this.monster.localx = 600f;
 		this.monster.transform.localPosition = new Vector3(this.monster.localx, this.monster.transform.localPosition.y);
@@ -310,13 +309,12 @@ public class MainBattle : MonoBehaviour
 		this.isBattleEnd = false;
 		foreach (KeyValuePair<int, Hero> keyValuePair in this.heronums)
 		{
-			Hero value = keyValuePair.Value;
-			UnityEngine.Object.Destroy(value.gameObject);
+			Destroy(keyValuePair.Value.gameObject);
 		}
 		this.heronums.Clear();
 		if (this.monster != null)
 		{
-			UnityEngine.Object.Destroy(this.monster.gameObject);
+			Destroy(this.monster.gameObject);
 		}
 		this.sceneLogic.initshu();
 	}
@@ -339,12 +337,11 @@ public class MainBattle : MonoBehaviour
 	/// </summary>
 	public void exAttack()
 	{
-		int num = 0;
+		int attack = 0;
 		foreach (KeyValuePair<int, Hero> keyValuePair in this.heronums)
 		{
-			Hero value = keyValuePair.Value;
-			num += value.getAttack();
+			attack += keyValuePair.Value.getAttack();
 		}
-		this.monster.hit(num);
+		this.monster.hit(attack);
 	}
 }

@@ -86,11 +86,11 @@ public class Monster : RoleBase
 
 
 
-        float yc = shadow.GetAtlasSprite().width;
-        float xc = shadow.GetAtlasSprite().height;
+        float shadoww = shadow.GetAtlasSprite().width;
+        float shadowh = shadow.GetAtlasSprite().height;
         // Shadow is scaled by the ratio of monster width to shadow width, capped at 1.5 so large
         // monsters do not get oversized shadows.
-        float dis = ssimg.GetAtlasSprite().width / yc;
+        float dis = ssimg.GetAtlasSprite().width / shadoww;
         if (dis>1.5f)
         {
             dis = 1.5f;
@@ -99,12 +99,12 @@ public class Monster : RoleBase
         float shay = 0;
         if(id==1)
         {
-            shay = -ssimg.GetAtlasSprite().height / 2 + xc * dis / 2 -30;
+            shay = -ssimg.GetAtlasSprite().height / 2 + shadowh * dis / 2 -30;
             shadow.transform.localPosition = new Vector3(shax, shay, 0);
         }
         else
         {
-            shay = -(ssimg.GetAtlasSprite().height - 62) / 4 - ssimg.GetAtlasSprite().height / 2 + xc * dis / 2;
+            shay = -(ssimg.GetAtlasSprite().height - 62) / 4 - ssimg.GetAtlasSprite().height / 2 + shadowh * dis / 2;
             shadow.transform.localPosition = new Vector3(shax, shay, 0);
         }
 
@@ -182,7 +182,7 @@ public class Monster : RoleBase
             {
                 LocalDataPrefs.gameData.setMonsterMaxValue(id);
                 newbattle.setPause(true);
-                PageUnlockTip pageun = PageManage.startPage("prefab/page/PageUnlock") as PageUnlockTip;
+                PageUnlockTip pageun = PageManage.startPage(Prefabs.PageUnlockTip) as PageUnlockTip;
                 pageun.setMonster(id, spuerid);
                 pageun.setBack(() =>
                 {
@@ -204,7 +204,7 @@ public class Monster : RoleBase
                     if (!isin)
                     {
                         newbattle.setPause(true);
-                        PageUnlockTip pageun = PageManage.startPage("prefab/page/PageUnlock") as PageUnlockTip;
+                        PageUnlockTip pageun = PageManage.startPage(Prefabs.PageUnlockTip) as PageUnlockTip;
                         pageun.setMonster(id, spuerid);
                         pageun.setBack(() =>
                         {
@@ -244,7 +244,7 @@ public class Monster : RoleBase
         if (hp <= 0)
         {
             ssimg.SetWhite();
-            StartCoroutine(init1());
+            StartCoroutine(endHitFlash());
             hp = 0;
             die();
         }
@@ -252,7 +252,7 @@ public class Monster : RoleBase
         {
             hitcount++;
             ssimg.SetWhite();
-            StartCoroutine(init1());
+            StartCoroutine(endHitFlash());
             starthitani();
         }
     }
@@ -294,7 +294,7 @@ public class Monster : RoleBase
         this.hp = hp;
     }
 
-    IEnumerator init1()
+    IEnumerator endHitFlash()
     {
         yield return new WaitForSeconds(0.05f);
         ssimg.SetNormal();

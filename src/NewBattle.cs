@@ -32,7 +32,7 @@ public class NewBattle : MonoBehaviour
 
 	private bool isPause;
 
-	private List<NewBattle.BattleSkip> listBattleSkip = new List<NewBattle.BattleSkip>();
+	private List<BattleSkip> listBattleSkip = new List<BattleSkip>();
 
 	private int skipcount = 1;
 
@@ -64,9 +64,9 @@ public class NewBattle : MonoBehaviour
 
 	private void Awake()
 	{
-		this.roleroot = base.transform.Find("roles").gameObject;
-		this.monsterroot = base.transform.Find("monster").gameObject;
-		this.sceneLogic = base.transform.Find("Scene").GetComponent<SceneLogic>();
+		this.roleroot = transform.Find("roles").gameObject;
+		this.monsterroot = transform.Find("monster").gameObject;
+		this.sceneLogic = transform.Find("Scene").GetComponent<SceneLogic>();
 	}
 
 	private void Start()
@@ -170,16 +170,16 @@ public class NewBattle : MonoBehaviour
 			for (int j = 0; j < 4; j++)
 			{
 				CellObj cellObj = cells[i][j];
-				Hero component = NGUITools.AddChild(this.roleroot, Prefabs.getPreObj("prefab/battle/Hero")).GetComponent<Hero>();
-				component.newbattle = this;
-				component.cellobj = cellObj;
+				Hero hero = NGUITools.AddChild(this.roleroot, Prefabs.getPreObj(Prefabs.battleHero)).GetComponent<Hero>();
+				hero.newbattle = this;
+				hero.cellobj = cellObj;
 				if (cellObj.getId() > 0)
 				{
-					component.randomPos();
+					hero.randomPos();
 				}
-				component.setId(cellObj.getId());
-				component.index = cellObj.index;
-				this.heromaps.Add(cellObj.index, component);
+				hero.setId(cellObj.getId());
+				hero.index = cellObj.index;
+				this.heromaps.Add(cellObj.index, hero);
 			}
 		}
 	}
@@ -234,12 +234,12 @@ public class NewBattle : MonoBehaviour
 
 	public void InitMonster()
 	{
-		Monster component = NGUITools.AddChild(this.monsterroot, Prefabs.getPreObj("prefab/battle/Monster")).GetComponent<Monster>();
-		component.setBattle(this);
-		component.initMonster(this.mid);
-		component.localx = 600f;
-		component.transform.localPosition = new Vector3(component.localx, component.transform.localPosition.y);
-		this.fristMonster = component;
+		Monster monster = NGUITools.AddChild(this.monsterroot, Prefabs.getPreObj(Prefabs.battleMonster)).GetComponent<Monster>();
+		monster.setBattle(this);
+		monster.initMonster(this.mid);
+		monster.localx = 600f;
+		monster.transform.localPosition = new Vector3(monster.localx, monster.transform.localPosition.y);
+		this.fristMonster = monster;
 	}
 
 	/// <summary>
@@ -247,15 +247,15 @@ public class NewBattle : MonoBehaviour
 	/// </summary>
 	private int getMonsterNum(int mid)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (KeyValuePair<int, Hero> keyValuePair in this.heromaps)
 		{
 			if (keyValuePair.Value.id == mid + 2)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public void nextMonster()
@@ -297,7 +297,7 @@ public class NewBattle : MonoBehaviour
 	private IEnumerator EndGame()
 	{
 		yield return new WaitForSeconds(1f);
-		PageGameOver pagegameover = PageManage.startPage("prefab/page/PageGameOver") as PageGameOver;
+		PageGameOver pagegameover = PageManage.startPage(Prefabs.PageGameOver) as PageGameOver;
 		pagegameover.setMainGame(this.maingame);
 		yield break;
 	}
@@ -305,7 +305,7 @@ public class NewBattle : MonoBehaviour
 	private IEnumerator EndGameSkip()
 	{
 		yield return new WaitForSeconds(0.1f);
-		PageGameOver pagegameover = PageManage.startPage("prefab/page/PageGameOver") as PageGameOver;
+		PageGameOver pagegameover = PageManage.startPage(Prefabs.PageGameOver) as PageGameOver;
 		pagegameover.setMainGame(this.maingame);
 		yield break;
 	}
@@ -322,31 +322,31 @@ public class NewBattle : MonoBehaviour
 		}
 		if (this.heromaps.Count <= 0 || this.isBattleEnd)
 		{
-			UnityEngine.MonoBehaviour.print("战斗结束");
+			print("战斗结束");
 			this.isbattlebegin = false;
-			base.StartCoroutine(this.EndGame());
+			StartCoroutine(this.EndGame());
 		}
 		else
 		{
-			Vector3 localPosition = this.fristMonster.transform.localPosition;
-			Vector3 localPosition2 = this.fristHero.transform.localPosition;
+			Vector3 monsterpos = this.fristMonster.transform.localPosition;
+			Vector3 heropos = this.fristHero.transform.localPosition;
 			this.sceneLogic.logicPostion();
 			// Heroes advance only while the lead is left of x = 10 and no attack animation is
 			// running. The monster advances while it is right of x = 10.
-			if (localPosition2.x < 10f && !this.isbattle)
+			if (heropos.x < 10f && !this.isbattle)
 			{
 				foreach (KeyValuePair<int, Hero> keyValuePair in this.heromaps)
 				{
 					keyValuePair.Value.movelogic();
 				}
 			}
-			if (localPosition.x > 10f)
+			if (monsterpos.x > 10f)
 			{
 				this.fristMonster.movelogic();
 			}
 			// isbattle is set right after the call and is cleared only by the animation callback.
 			// This allows at most one attack per lunge.
-			if (Tool.getDiatanceFVecter(localPosition, localPosition2) < 50f && !this.isbattle)
+			if (Tool.getDiatanceFVecter(monsterpos, heropos) < 50f && !this.isbattle)
 			{
 				this.fristHero.Attack(this.fristMonster);
 				this.startAttAni(delegate
@@ -368,13 +368,13 @@ public class NewBattle : MonoBehaviour
 		// Lunges the group 100 units back, with each monster hit count reducing it by 20. For
 		// example, 2 hits gives -60. It then returns to the saved position v, and the callback
 		// fires at the end.
-		TweenPosition tp = TweenPosition.Begin(this.roleroot.gameObject, 0.15f, new Vector3(v.x - 100f + (float)(this.fristMonster.hitcount * 20), v.y, v.z));
+		TweenPosition tp = TweenPosition.Begin(this.roleroot, 0.15f, new Vector3(v.x - 100f + this.fristMonster.hitcount * 20, v.y, v.z));
 		TweenScale ts = TweenScale.Begin(this.roleroot, 0.5f, new Vector3(0.95f, 0.95f, 0.95f));
 		tp.method = UITweener.Method.CircOut;
 		tp.SetOnFinished(delegate()
 		{
 			tp.RemoveOnFinished();
-			tp = TweenPosition.Begin(this.roleroot.gameObject, 0.5f, new Vector3(v.x, v.y, v.z));
+			tp = TweenPosition.Begin(this.roleroot, 0.5f, new Vector3(v.x, v.y, v.z));
 			tp.method = UITweener.Method.SinIn;
 			ts.RemoveOnFinished();
 			ts = TweenScale.Begin(this.roleroot, 0.4f, new Vector3(1f, 1f, 1f));
@@ -405,8 +405,7 @@ public class NewBattle : MonoBehaviour
 			this.jihenum = 0;
 			foreach (KeyValuePair<int, Hero> keyValuePair in this.heromaps)
 			{
-				Hero value = keyValuePair.Value;
-				value.startRun();
+				keyValuePair.Value.startRun();
 			}
 			this.isbattlestartrun = true;
 		}
@@ -431,16 +430,15 @@ public class NewBattle : MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Object.Destroy(keyValuePair.Value.gameObject);
+				Destroy(keyValuePair.Value.gameObject);
 			}
 		}
 		this.heromaps.Clear();
 		for (int i = 0; i < list.Count; i++)
 		{
 			Hero hero = list[i];
-			int num = -(i * 70);
 			hero.stopRun();
-			hero.moveTo(new Vector3((float)num, -20f, 0f), delegate()
+			hero.moveTo(new Vector3(-(i * 70), -20f, 0f), delegate()
 			{
 				this.jihenum++;
 			}, 1f);
@@ -468,14 +466,14 @@ public class NewBattle : MonoBehaviour
 		this.herospos.Clear();
 		foreach (KeyValuePair<int, Hero> keyValuePair in this.heromaps)
 		{
-			Hero value = keyValuePair.Value;
-			value.setId(0);
-			UnityEngine.Object.Destroy(value.gameObject);
+			Hero hero = keyValuePair.Value;
+			hero.setId(0);
+			Destroy(hero.gameObject);
 		}
 		this.heromaps.Clear();
 		if (this.fristMonster != null)
 		{
-			UnityEngine.Object.Destroy(this.fristMonster.gameObject);
+			Destroy(this.fristMonster.gameObject);
 			this.fristMonster = null;
 		}
 		this.sceneLogic.initshu();
@@ -484,9 +482,9 @@ public class NewBattle : MonoBehaviour
 		this.isBattleEnd = false;
 	}
 
-	public void addBattleSkip(List<List<int>> listss, List<List<int>> listadds, List<List<int>> listswitch)
+	public void addBattleSkip(List<List<int>> listmerges, List<List<int>> listnews, List<List<int>> listswitch)
 	{
-		NewBattle.BattleSkip battleSkip = new NewBattle.BattleSkip(listss, listadds, listswitch);
+		BattleSkip battleSkip = new BattleSkip(listmerges, listnews, listswitch);
 		battleSkip.newbattle = this;
 		this.listBattleSkip.Add(battleSkip);
 	}
@@ -522,7 +520,7 @@ public class NewBattle : MonoBehaviour
 			this.fristHero.AttackSkip(this.fristMonster);
 		}
 		this.isbattlebegin = false;
-		PageGameOver pageGameOver = PageManage.startPage("prefab/page/PageGameOver") as PageGameOver;
+		PageGameOver pageGameOver = PageManage.startPage(Prefabs.PageGameOver) as PageGameOver;
 		pageGameOver.setMainGame(this.maingame);
 	}
 
@@ -550,13 +548,13 @@ public class NewBattle : MonoBehaviour
 		{
 			if (keyValuePair.Value.id > 2)
 			{
-				float localx = (float)Tool.getRandomInt(150, 400);
-				float localy = (float)Tool.getRandomInt(-50, 0);
+				float localx = Tool.getRandomInt(150, 400);
+				float localy = Tool.getRandomInt(-50, 0);
 				if (keyValuePair.Value.transform.localPosition.x < 0f)
 				{
 					localx *= -1f;
 				}
-				keyValuePair.Value.moveTo(new Vector3(localx, localy, 1f), (PageCallBack)null);
+				keyValuePair.Value.moveTo(new Vector3(localx, localy, 1f), null);
 			}
 		}
 	}
@@ -564,18 +562,11 @@ public class NewBattle : MonoBehaviour
 	private void testprint()
 	{
 		string text = string.Empty;
-		int num = 0;
+		int count = 0;
 		foreach (KeyValuePair<int, Hero> keyValuePair in this.heromaps)
 		{
-			num++;
-			string text2 = text;
-			text = string.Concat(new object[]
-			{
-				text2,
-				"|",
-				keyValuePair.Value.id,
-				(num % 4 != 0) ? string.Empty : "\n"
-			});
+			count++;
+			text += "|" + keyValuePair.Value.id + ((count % 4 != 0) ? string.Empty : "\n");
 		}
 	}
 
@@ -626,7 +617,7 @@ public class NewBattle : MonoBehaviour
 
 		public PageCallBack endcallback;
 
-		private List<List<int>> listadds = new List<List<int>>();
+		private List<List<int>> listmerges = new List<List<int>>();
 
 		private List<List<int>> listnews = new List<List<int>>();
 
@@ -636,18 +627,18 @@ public class NewBattle : MonoBehaviour
 
 		private int aninum;
 
-		public BattleSkip(List<List<int>> lists, List<List<int>> listnews, List<List<int>> listswtichs)
+		public BattleSkip(List<List<int>> listmerges, List<List<int>> listnews, List<List<int>> listswtichs)
 		{
-			this.listadds = lists;
+			this.listmerges = listmerges;
 			this.listnews = listnews;
 			this.listswtichs = listswtichs;
 		}
 
 		public void begin()
 		{
-			for (int i = 0; i < this.listadds.Count; i++)
+			for (int i = 0; i < this.listmerges.Count; i++)
 			{
-				List<int> list = this.listadds[i];
+				List<int> list = this.listmerges[i];
 				Hero hero = this.newbattle.heromaps[list[0]];
 				Hero hero2 = this.newbattle.heromaps[list[1]];
 				// Ids 1 and 2 combine into 3. Any other pair raises the target's id by one and
@@ -680,21 +671,21 @@ public class NewBattle : MonoBehaviour
 			for (int i = 0; i < this.listswtichs.Count; i++)
 			{
 				List<int> list = this.listswtichs[i];
-				int num = list[0];
-				int key = list[1];
-				int id = this.newbattle.heromaps[num].id + this.newbattle.heromaps[key].id;
+				int from = list[0];
+				int to = list[1];
+				int id = this.newbattle.heromaps[from].id + this.newbattle.heromaps[to].id;
 				Vector3 localPosition = Vector3.zero;
-				if (this.newbattle.heromaps[key].id > 0)
+				if (this.newbattle.heromaps[to].id > 0)
 				{
-					localPosition = this.newbattle.heromaps[key].transform.localPosition;
+					localPosition = this.newbattle.heromaps[to].transform.localPosition;
 				}
 				else
 				{
-					localPosition = this.newbattle.heromaps[num].transform.localPosition;
+					localPosition = this.newbattle.heromaps[from].transform.localPosition;
 				}
-				this.newbattle.heromaps[num].setId(0);
-				this.newbattle.heromaps[key].setId(id);
-				this.newbattle.heromaps[key].transform.localPosition = localPosition;
+				this.newbattle.heromaps[from].setId(0);
+				this.newbattle.heromaps[to].setId(id);
+				this.newbattle.heromaps[to].transform.localPosition = localPosition;
 			}
 			for (int j = 0; j < this.listnews.Count; j++)
 			{
