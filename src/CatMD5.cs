@@ -12,13 +12,11 @@ public class CatMD5{
 	/// </summary>
 	public static  byte[] getMD5(string value){
 		MD5CryptoServiceProvider MD5CSP = new MD5CryptoServiceProvider();
-		byte[] variabZ = MD5CSP.ComputeHash(Encoding.Default.GetBytes(value));
-		return variabZ;
+		return MD5CSP.ComputeHash(Encoding.Default.GetBytes(value));
 	}
 	
 	public static byte[] getMD5(byte[] value){
 		MD5CryptoServiceProvider MD5CSP = new MD5CryptoServiceProvider();
-		byte[] variabZ = MD5CSP.ComputeHash(value);
-		return variabZ;
+		return MD5CSP.ComputeHash(value);
 	}
 }

@@ -70,10 +70,10 @@ public class MusicPlayer : MonoBehaviour
     /// music now playing.
     /// </summary>
     private static bool isPlayering = true;
-    public static void setPlayering(bool flag)
+    public static void setPlayering(bool isplayering)
     {
-        isPlayering = flag;
-        if (!flag && getInstance() != null)
+        isPlayering = isplayering;
+        if (!isplayering && getInstance() != null)
         {
             getInstance().Stop();
         }

@@ -158,7 +158,7 @@ public static void FindGameObject(){
 		// Children are copied to a list first so the hierarchy is not changed while it is being
 		// enumerated. Destroy takes effect at the end of the frame, so the children still count
 		// until then.
-		System.Collections.Generic.List<Transform> list=new List<Transform>();
+		List<Transform> list=new List<Transform>();
 		foreach( Transform child in itemParent.transform){
 			list.Add(child);
 		}
@@ -172,7 +172,7 @@ public static void FindGameObject(){
 		// activeSelf is the child's own flag, so with isClearInActiy false inactive children are
 		// kept. DestroyImmediate removes objects at once, which is why the children are gathered
 		// first.
-		System.Collections.Generic.List<Transform> list=new List<Transform>();
+		List<Transform> list=new List<Transform>();
 		foreach( Transform child in itemParent.transform){
 			if(child.gameObject.activeSelf || isClearInActiy){
 				list.Add(child);
@@ -207,10 +207,7 @@ public static void FindGameObject(){
 	
 	//获取StreamingAssets文件的路径
 	public static string getStreamingAssets(string path){
-		string streamingAssets=null;
-		streamingAssets=Application.streamingAssetsPath+"/"+path;
-		
-		return streamingAssets;
+		return Application.streamingAssetsPath+"/"+path;
 	}
 	
 	//获取StreamingAssets文件里的内容 并转换成JavaReader流
@@ -392,8 +389,7 @@ public static int getPanelMaxDeath(GameObject obj){
 	
 	/**拷贝对象*/
 	public static Vector3 copyVector3(Vector3 vector){
-		Vector3 newVec=new Vector3(vector.x,vector.y,vector.z);
-		return newVec;
+		return new Vector3(vector.x,vector.y,vector.z);
 	}
 	
 	

@@ -227,8 +227,7 @@ public class SerializableBean
 					{
 						// Writing "" keeps the reader from ever seeing a null string for this
 						// field.
-						string empty = string.Empty;
-						o = empty;
+						o = string.Empty;
 					}
 					else
 					{
@@ -794,21 +793,15 @@ public class SerializableBean
 				}
 				else if (type == TYPE_ANTI_CRACK_NUM)
 				{
-					int value = dis.readInt();
-					AntiCrackNum n = new AntiCrackNum(value);
-					result = n;
+					result = new AntiCrackNum(dis.readInt());
 				}
 				else if (type == TYPE_ANTI_CRACK_NUMF)
 				{
-					float value = dis.readFloat();
-					AntiCrackNumF n = new AntiCrackNumF(value);
-					result = n;
+					result = new AntiCrackNumF(dis.readFloat());
 				}
 				else if (type == TYPE_ANTI_CRACK_NUML)
 				{
-					long value = dis.readLong();
-					AntiCrackNumL n = new AntiCrackNumL(value);
-					result = n;
+					result = new AntiCrackNumL(dis.readLong());
 				}
 				else if (type == TYPE_BEAN)
 				{
@@ -831,7 +824,7 @@ public class SerializableBean
 						// The type is looked up by its full name, so a type in a namespace or nested
 						// in another class is found too.
 						SerializableBean bean = (SerializableBean)o.GetType().Assembly.CreateInstance(o.GetType().FullName);
-						((SerializableBean)bean).read(bs);
+						bean.read(bs);
 						result = bean;
 					}
 				}
@@ -1014,7 +1007,7 @@ public class SerializableBean
 							byte[] bs = new byte[len2];
 							dis.readFully(bs);
 							SerializableBean bean = (SerializableBean)Activator.CreateInstance(beans[i] == null ? o.GetType().GetElementType() : beans[i].GetType());
-							((SerializableBean)bean).read(bs);
+							bean.read(bs);
 							beans[i] = bean;
 						}
 						result = beans;
@@ -1139,57 +1132,57 @@ public class SerializableBean
 							if (o is List<bool>)
 							{
 								type2 = TYPE_BOOL_ARRAYLIST;
-								temp = (List<bool>)o;
+								temp = o;
 							}
 							else if (o is List<byte>)
 							{
 								type2 = TYPE_BYTE_ARRYALIST;
-								temp = (List<byte>)o;
+								temp = o;
 							}
 							else if (o is List<Int16>)
 							{
 								type2 = TYPE_SHORT_ARRAYLIST;
-								temp = (List<short>)o;
+								temp = o;
 							}
 							else if (o is List<int>)
 							{
 								type2 = TYPE_INT_ARRAYLIST;
-								temp = (List<int>)o;
+								temp = o;
 							}
 							else if (o is List<long>)
 							{
 								type2 = TYPE_LONG_ARRAYLIST;
-								temp = (List<long>)o;
+								temp = o;
 							}
 							else if (o is List<float>)
 							{
 								type2 = TYPE_FLOAT_ARRAYLIST;
-								temp = (List<float>)o;
+								temp = o;
 							}
 							else if (o is List<double>)
 							{
 								type2 = TYPE_DOUBLE_ARRAYLIST;
-								temp = (List<double>)o;
+								temp = o;
 							}
 							else if (o is List<String>)
 							{
 								type2 = TYPE_STRING_ARRAYLIST;
-								temp = (List<String>)o;
+								temp = o;
 							}
 							else if (o is List<AntiCrackNum>)
 							{
 								type2 = TYPE_ANTI_CRACK_NUM_ARRAYLIST;
-								temp = (List<AntiCrackNum>)o;
+								temp = o;
 							}
 							else if (o is List<AntiCrackNumF>)
 							{
 								type2 = TYPE_ANTI_CRACK_NUMF_ARRAYLIST;
-								temp = (List<AntiCrackNumF>)o;
+								temp = o;
 							}
 							else if (o is List<AntiCrackNumL>)
 							{
 								type2 = TYPE_ANTI_CRACK_NUML_ARRAYLIST;
-								temp = (List<AntiCrackNumL>)o;
+								temp = o;
 							}
 							else
 							{

@@ -1,6 +1,5 @@
 /// <summary>
-/// The board skills. The values are the cases of SoundPlayer.playSkill; skill id i (0 to 4) is
-/// EnumUnit.getSkillType(i + 1).
+/// The board skills; skill id i (0 to 4) is EnumUnit.getSkillType(i + 1).
 /// </summary>
 public enum SkillType
 {

@@ -64,23 +64,22 @@ public class SoundPlayer : MonoBehaviour
 
     public void playSkill(SkillType skilltype)
     {
-        // For an int-backed enum GetHashCode returns the underlying value, so only values 1 to 5
-        // make a sound and any other skill plays nothing.
-        switch (skilltype.GetHashCode())
+        // Only the five board skills make a sound; any other skill plays nothing.
+        switch (skilltype)
         {
-            case 1:
+            case SkillType.skill1:
                 Play(sounds[15]);
                 break;
-            case 2:
+            case SkillType.skill4:
                 Play(sounds[16]);
                 break;
-            case 3:
+            case SkillType.skill2:
                 Play(sounds[14]);
                 break;
-            case 4:
+            case SkillType.skill3:
                 Play(sounds[18]);
                 break;
-            case 5:
+            case SkillType.skill5:
                 Play(sounds[17]);
                 break;
         }
@@ -397,10 +396,9 @@ public class SoundPlayer : MonoBehaviour
         audioMixer = Resources.Load("Audio/Snd_Mixer") as AudioMixer;
         if (audioMixer != null)
         {
-            string StrTemp = "Master";
             // Routes to the first group matching "Master"; if none matches, the output is left
             // unchanged.
-            AudioMixerGroup[] amgTemp = audioMixer.FindMatchingGroups(StrTemp);
+            AudioMixerGroup[] amgTemp = audioMixer.FindMatchingGroups("Master");
             if (amgTemp.Length > 0)
             {
                 audioSource.outputAudioMixerGroup = amgTemp[0];
@@ -408,12 +406,12 @@ public class SoundPlayer : MonoBehaviour
         }
     }
 
-    public void setMixerValue(string flag, float value)
+    public void setMixerValue(string paramName, float value)
     {
         // Has no effect until addAudioMixer has loaded the mixer.
         if (audioMixer != null)
         {
-            audioMixer.SetFloat(flag, value);
+            audioMixer.SetFloat(paramName, value);
         }
     }
 
@@ -422,10 +420,10 @@ public class SoundPlayer : MonoBehaviour
     /// everything currently playing.
     /// </summary>
     private static bool isPlayering = true;
-    public static void setPlayering(bool flag)
+    public static void setPlayering(bool isplayering)
     {
-        isPlayering = flag;
-        if (!flag && getInstance() != null)
+        isPlayering = isplayering;
+        if (!isplayering && getInstance() != null)
         {
             getInstance().Stop();
         }

@@ -84,8 +84,8 @@ public class SpineManage  {
 
 			}
 
-			string str2 = dir + str + ".atlas";
-			TextAsset textasst1 = Resources.Load (str2, typeof(TextAsset))as TextAsset;
+			string atlaspath = dir + str + ".atlas";
+			TextAsset textasst1 = Resources.Load (atlaspath, typeof(TextAsset))as TextAsset;
 			listAtlass.Add (str,textasst1);
 			string fristPath = dir + str+"";
 			TextAsset textjson=Resources.Load (fristPath, typeof(TextAsset))as TextAsset;
@@ -94,12 +94,12 @@ public class SpineManage  {
 		// This loop needs every atlas, json and texture that the first loop loaded.
 		for (int i = 0; i < spineStrs.Length; ++i) {
 			string str = spineStrs [i];
-			List<SkeletonDataAsset> listAssets = new List<SkeletonDataAsset> ();
+			List<SkeletonDataAsset> pool = new List<SkeletonDataAsset> ();
 			for (int j = 0; j < 20; ++j) {
 				SkeletonDataAsset assets = loadSpineData (str);
-				listAssets.Add (assets);
+				pool.Add (assets);
 			}
-			listSkeletonAssets.Add(str,listAssets);
+			listSkeletonAssets.Add(str,pool);
 		}
 
 

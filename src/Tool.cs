@@ -20,13 +20,12 @@ public class Tool : MonoBehaviour
     //随机数种子
     public static void setRandomSeed()
     {
-        int guid = (int)System.DateTime.Now.Ticks;
-        rd = new System.Random(guid);
+        rd = new System.Random((int)DateTime.Now.Ticks);
     }
 
     public static long currentTimeMillis()
     {
-        return (long)(System.DateTime.UtcNow - Jan1st1970).TotalMilliseconds;
+        return (long)(DateTime.UtcNow - Jan1st1970).TotalMilliseconds;
     }
 
     public static void printCurrentTime()
@@ -271,8 +270,8 @@ public class Tool : MonoBehaviour
         y2 -= y1;
         px -= x1;
         py -= y1;
-        double dist = (px * x2 + py * y2);
-        double proj = (dist * dist) / (x2 * x2 + y2 * y2);
+        double dotprod = (px * x2 + py * y2);
+        double proj = (dotprod * dotprod) / (x2 * x2 + y2 * y2);
         double lenSq = px * px + py * py - proj;
         if (lenSq < 0)
         {
@@ -383,9 +382,9 @@ public class Tool : MonoBehaviour
         string ret = string.Empty;
         ret += hour;
         ret += ":";
-        ret += (minute < 10) ? "0" + minute : string.Empty + minute;
+        ret += (minute < 10) ? "0" + minute : minute.ToString();
         ret += ":";
-        ret += (second < 10) ? "0" + second : string.Empty + second;
+        ret += (second < 10) ? "0" + second : second.ToString();
         return ret;
     }
 
@@ -406,7 +405,7 @@ public class Tool : MonoBehaviour
         string ret = string.Empty;
         ret += hour;
         ret += ":";
-        ret += (minute < 10) ? "0" + minute : string.Empty + minute;
+        ret += (minute < 10) ? "0" + minute : minute.ToString();
         return ret;
     }
 
@@ -424,9 +423,9 @@ public class Tool : MonoBehaviour
         int second = (60 + (mm / 1000)) % 60;
 
         string ret = string.Empty;
-        ret += (minute < 10) ? "0" + minute : string.Empty + minute;
+        ret += (minute < 10) ? "0" + minute : minute.ToString();
         ret += ":";
-        ret += (second < 10) ? "0" + second : string.Empty + second;
+        ret += (second < 10) ? "0" + second : second.ToString();
         return ret;
     }
 
@@ -453,14 +452,14 @@ public class Tool : MonoBehaviour
         }
         if (minute > 0)
         {
-            ret += (minute < 10) ? "0" + minute : string.Empty + minute;
+            ret += (minute < 10) ? "0" + minute : minute.ToString();
             ret += "m";
         }
         else if (hour > 0)
         {
             ret += "00m";
         }
-        ret += (second < 10) ? "0" + second : string.Empty + second;
+        ret += (second < 10) ? "0" + second : second.ToString();
         ret += "s";
         return ret;
     }
@@ -490,14 +489,14 @@ public class Tool : MonoBehaviour
         }
         if (minute > 0)
         {
-            ret += (minute < 10) ? "0" + minute : string.Empty + minute;
+            ret += (minute < 10) ? "0" + minute : minute.ToString();
             ret += mmm;
         }
         else if (hour > 0)
         {
             ret += "00" + mmm;
         }
-        ret += (second < 10) ? "0" + second : string.Empty + second;
+        ret += (second < 10) ? "0" + second : second.ToString();
         ret += sss;
         return ret;
     }
@@ -520,7 +519,7 @@ public class Tool : MonoBehaviour
             ret += hour;
             ret += "h";
         }
-        ret += (minute < 10) ? "0" + minute : string.Empty + minute;
+        ret += (minute < 10) ? "0" + minute : minute.ToString();
         ret += "m";
         return ret;
     }
@@ -539,12 +538,12 @@ public class Tool : MonoBehaviour
         string ret = string.Empty;
         if (minute > 0)
         {
-            ret += (minute < 10) ? "0" + minute : string.Empty + minute;
+            ret += (minute < 10) ? "0" + minute : minute.ToString();
             ret += "m";
         }
-        ret += (second < 10) ? "0" + second : string.Empty + second;
+        ret += (second < 10) ? "0" + second : second.ToString();
         ret += "s";
-        return ret.ToString();
+        return ret;
     }
 
     /// <summary>
@@ -552,14 +551,12 @@ public class Tool : MonoBehaviour
     /// </summary>
     public static float getAngle(float x1, float y1, float x2, float y2)
     {
-        float angle = (360 + Mathf.Atan2((float)(y2 - y1), (float)(x2 - x1)) * Mathf.Rad2Deg) % 360;
-        return angle;
+        return (360 + Mathf.Atan2(y2 - y1, x2 - x1) * Mathf.Rad2Deg) % 360;
     }
 
     public static int getAngleI(float x1, float y1, float x2, float y2)
     {
-        int angle = (int)(360 + Mathf.Atan2((float)(y2 - y1), (float)(x2 - x1)) * Mathf.Rad2Deg) % 360;
-        return angle;
+        return (int)(360 + Mathf.Atan2(y2 - y1, x2 - x1) * Mathf.Rad2Deg) % 360;
     }
 
     /// <summary>
@@ -567,14 +564,12 @@ public class Tool : MonoBehaviour
     /// </summary>
     public static float getAngle(float x1, float y1, float x2, float y2, float offset)
     {
-        float angle = (360 + Mathf.Atan2((float)(y2 - y1), (float)(x2 - x1)) * Mathf.Rad2Deg + offset) % 360;
-        return angle;
+        return (360 + Mathf.Atan2(y2 - y1, x2 - x1) * Mathf.Rad2Deg + offset) % 360;
     }
 
     public static int getAngleI(float x1, float y1, float x2, float y2, int offset)
     {
-        int angle = (int)(360 + Mathf.Atan2((float)(y2 - y1), (float)(x2 - x1)) * Mathf.Rad2Deg + offset) % 360;
-        return angle;
+        return (int)(360 + Mathf.Atan2(y2 - y1, x2 - x1) * Mathf.Rad2Deg + offset) % 360;
     }
 
     /// <summary>
@@ -664,9 +659,8 @@ public class Tool : MonoBehaviour
     /// </summary>
     private static double triangleAreaV(Vector2 pos1, Vector2 pos2, Vector2 pos3)
     {
-        double area = Mathf.Abs((pos1.x * pos2.y + pos2.x * pos3.y + pos3.x * pos1.y
+        return Mathf.Abs((pos1.x * pos2.y + pos2.x * pos3.y + pos3.x * pos1.y
                         - pos2.x * pos1.y - pos3.x * pos2.y - pos1.x * pos3.y) / 2f);
-        return area;
     }
 
 
