@@ -23,7 +23,7 @@ public class GameTipManage {
 	/// </summary>
 	public static void ShowTips(string str){
 		
-		GameObject g = NGUITools.AddChild (instance.root, Prefabs.getPreObj("prefab/page/GameTip"));
+		GameObject g = NGUITools.AddChild (instance.root, Prefabs.getPreObj(Prefabs.gametip));
 		GameTip gt=g.GetComponent<GameTip> ();
 		gt.setText (str);
 	}

@@ -166,7 +166,7 @@ public class PageGold : MonoBehaviour
     {
         if (gold == null)
         {
-            gold = Prefabs.getPreObj("prefab/page/Gold");
+            gold = Prefabs.getPreObj(Prefabs.Gold);
         }
         gnum = 0;
         List<GameObject> list = new List<GameObject>();
@@ -189,7 +189,7 @@ public class PageGold : MonoBehaviour
                 tw1y.method = UITweener.Method.BounceIn;
                 tw1y.SetOnFinished(delegate ()
                 {
-                    TweenScale ts = TweenScale.Begin(go, 0.5f, new Vector3(0.5f, 0.5f));
+                    TweenScale.Begin(go, 0.5f, new Vector3(0.5f, 0.5f));
                     TweenPosition tp = TweenPosition.Begin(go, 0.5f, pos);
                     tp.method = UITweener.Method.BackOut;
                     tp.SetOnFinished(delegate ()
@@ -215,7 +215,7 @@ public class PageGold : MonoBehaviour
     {
         if (gold == null)
         {
-            gold = Prefabs.getPreObj("prefab/page/Gold");
+            gold = Prefabs.getPreObj(Prefabs.Gold);
         }
         for (int i = 0; i < 3; i++)
         {

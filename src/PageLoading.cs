@@ -66,8 +66,8 @@ public class PageLoading : PageBase
         
         labload.text = string.Empty;
         // Short ping-pong on Y gives the bounce while X moves separately.
-        TweenPositionY tpx = TweenPositionY.Begin(img.gameObject, 0.2f, new Vector3(0, 60, 0));
-        tpx.style= UITweener.Style.PingPong;
+        TweenPositionY tpy = TweenPositionY.Begin(img.gameObject, 0.2f, new Vector3(0, 60, 0));
+        tpy.style= UITweener.Style.PingPong;
         img.transform.localPosition = new Vector3(-60, 40, 0);
         moveRight();
         num = 0;

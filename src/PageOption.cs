@@ -84,7 +84,7 @@ public class PageOption:PageBase
             PageManage.showMessage(Lan.common[2][0],delegate(){
                 endPageAni(delegate(){
                  maingame.endgame();
-                 PageMain  page = PageManage.startPage("prefab/page/PageMain") as PageMain;
+                 PageMain  page = PageManage.startPage(Prefabs.PageMain) as PageMain;
                  page.setMainGame(maingame);
 
                 });

@@ -24,7 +24,7 @@ public class PageRestart:PageBase {
     {
 
          MusicPlayer.getInstance().playerGameing();
-        goldpage=NGUITools.AddChild(gameObject,Prefabs.getPreObj("prefab/page/GoldPage")).GetComponent<PageGold>();
+        goldpage=NGUITools.AddChild(gameObject,Prefabs.getPreObj(Prefabs.PageGold)).GetComponent<PageGold>();
 
 
         UIEventListener.Get(btnrestart.gameObject).onClick += delegate(GameObject obj) {
@@ -38,7 +38,7 @@ public class PageRestart:PageBase {
         UIEventListener.Get(btnupgrade.gameObject).onClick += delegate(GameObject obj) {
 
             SoundPlayer.getInstance().playBtnSound();
-            PageManage.startPage("prefab/page/PageSkill");
+            PageManage.startPage(Prefabs.PageSkill);
            
         };
 
@@ -47,7 +47,7 @@ public class PageRestart:PageBase {
             endAni(page, delegate()
             {
                 // The main page opens only after the exit animation finishes.
-                PageMain page = PageManage.startPage("prefab/page/PageMain") as PageMain;
+                PageMain page = PageManage.startPage(Prefabs.PageMain) as PageMain;
                 page.setMainGame(maingame);
                 
             });

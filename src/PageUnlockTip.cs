@@ -23,7 +23,7 @@ public class PageUnlockTip : PageBase
     /// </summary>
     public void setRole(int value)
     {
-        cell = NGUITools.AddChild(roleroot, Prefabs.getPreObj("prefab/game/CellObj")).GetComponent<CellObj>();
+        cell = NGUITools.AddChild(roleroot, Prefabs.getPreObj(Prefabs.precellobj)).GetComponent<CellObj>();
         cell.setValue(value);
         cell.GetComponent<UIPanel>().depth = 51;
         guangbg.spriteName = "UnlockHero";

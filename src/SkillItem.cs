@@ -85,11 +85,11 @@ public class SkillItem : MonoBehaviour {
                 pagegold.setnumanisub(num);
                 // A return of 1 plays the Spine animation, which then starts the flash. Any other
                 // value starts the flash directly.
-                int autotype = LocalDataPrefs.gameData.addSkillLv(skillid);
+                int newlv = LocalDataPrefs.gameData.addSkillLv(skillid);
                     
                 // Reloads lv, so the labels and price show the new level.
                 setSkillInfo(skillid);
-                if(autotype==1){
+                if(newlv==1){
                     startSpineAni();
                 }else{
                        startlvani();

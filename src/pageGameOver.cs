@@ -72,7 +72,7 @@ public class PageGameOver:PageBase
 		this.startAni (this.pageani);
 		this.score = 0;
 
-		this.goldpage = NGUITools.AddChild (this.gameObject,Prefabs.getPreObj("prefab/page/GoldPage")).GetComponent<PageGold>();
+		this.goldpage = NGUITools.AddChild (this.gameObject,Prefabs.getPreObj(Prefabs.PageGold)).GetComponent<PageGold>();
 		this.btnvideoani (this.btndouble.gameObject);
 		this.isdouble = false;
 		this.isbtndouble = false;
@@ -106,7 +106,7 @@ public class PageGameOver:PageBase
 			// ends.
 			this.endAni (this.pageani, delegate() {
 				LocalDataPrefs.AddPlayCount();
-				PageRestart restart=PageManage.startPage ("prefab/page/PageRestart") as PageRestart;
+				PageRestart restart=PageManage.startPage (Prefabs.PageRestart) as PageRestart;
 				restart.maingame=this.mainGame;
 			});
 		};
@@ -356,9 +356,9 @@ public class PageGameOver:PageBase
 	private string getScoreText(int value,bool isgray)
 	{
 		//需要在值之间加逗号，还要转换天桥卫士字体。#
-		string z = "s";
+		string suffix = "s";
 		if (isgray) {
-			z="gs";
+			suffix="gs";
 		}
 		string str = value.ToString ();
 		string rs = string.Empty;
@@ -369,10 +369,10 @@ public class PageGameOver:PageBase
 		// reversed suffix ("s" or "sg") before every character. Example: 1234 with "s" gives
 		// "s1s,s2s3s4".
 		for (int i=str.Length-1; i>=0; i--) {
-			rs+=str[i]+z;
+			rs+=str[i]+suffix;
 			num++;
 			if (num % 3==0&& i>0&&i!=str.Length-1) {
-				rs+=","+z;
+				rs+=","+suffix;
 			}
 		}
 		
@@ -415,7 +415,7 @@ public class PageGameOver:PageBase
 	{
 		if (this.heroobj == null)
 		{
-			this.heroobj = Prefabs.getPreObj ("prefab/game/CellObj");
+			this.heroobj = Prefabs.getPreObj (Prefabs.precellobj);
 		}
 		//把所有格子里的数字拿出来#
 		List<CellObj> list = this.getsortcellobjs ();
@@ -474,22 +474,19 @@ public class PageGameOver:PageBase
 	}
 
 	//* 怪物预置#
-	private void initMonster(int heroindex,PageCallBack callback)
+	private void initMonster(int monsterindex,PageCallBack callback)
 	{
 		if (this.monsterobj == null)
 		{
-			this.monsterobj = Prefabs.getPreObj ("prefab/page/monsterimg");
+			this.monsterobj = Prefabs.getPreObj (Prefabs.monsterimg);
 		}
-		// Creates heroindex + 1 icons, 7 per row, 94 apart, with rows going downward. Example: i 9
+		// Creates monsterindex + 1 icons, 7 per row, 94 apart, with rows going downward. Example: i 9
 		// sits at (188, -94).
-		for (int i=0; i <= heroindex; i++)
+		for (int i=0; i <= monsterindex; i++)
 		{
 			MonsterImg monster = NGUITools.AddChild (this.monsterroot,this.monsterobj).GetComponent<MonsterImg>();
-			int index=i;
-			int x=0;
-			int y=0;
-			x = index%7 * 94;
-			y = index/7 * 94 * -1;
+			int x = i%7 * 94;
+			int y = i/7 * 94 * -1;
 
 			monster.transform.localPosition=new Vector3(x,y);
 			monster.img.transform.localScale=new Vector3(1.2f,1.2f,1.2f);

@@ -65,19 +65,19 @@ public class PageMain:PageBase
 
 		UIEventListener.Get (this.btnoption.gameObject).onClick = delegate(GameObject obj) {
 			SoundPlayer.getInstance().playBtnSound();
-			PageOption option = (PageOption)PageManage.startPage ("prefab/page/PageOption");
+			PageOption option = (PageOption)PageManage.startPage (Prefabs.PageOption);
 			option.maingame=this.maingame;
 			option.settype(0);
 		};
 
 		UIEventListener.Get (this.btnunlock.gameObject).onClick = delegate(GameObject obj) {
 			SoundPlayer.getInstance().playBtnSound();
-			PageManage.startPage("prefab/page/Unlock/PageUnlock");
+			PageManage.startPage(Prefabs.PageUnlock);
 		};
 
 		UIEventListener.Get (this.btnskill.gameObject).onClick = delegate(GameObject obj) {
 			SoundPlayer.getInstance().playBtnSound();
-			PageManage.startPage("prefab/page/PageSkill");
+			PageManage.startPage(Prefabs.PageSkill);
 		};
 
 		UIEventListener.Get (this.btnphb.gameObject).onClick = delegate(GameObject obj) {
