@@ -109,7 +109,7 @@ public class RulesTests
 	[Fact]
 	public void CellValuesGiveSpriteScoreGoldAndDouble()
 	{
-		CellObj cell = (Object.Instantiate(Resources.Load("prefab/game/CellObj") as GameObject) as GameObject).GetComponent<CellObj>();
+		CellObj cell = Object.Instantiate(Resources.Load(Prefabs.precellobj) as GameObject).GetComponent<CellObj>();
 		// value, sprite id, score (1 for 1 and 2, then 3^(id-2)), gold (3 * id)
 		int[][] cases = { new[] { 1, 1, 1, 3 }, new[] { 2, 2, 1, 6 }, new[] { 3, 3, 3, 9 }, new[] { 6, 4, 9, 12 },
 			new[] { 12, 5, 27, 15 }, new[] { 24, 6, 81, 18 } };

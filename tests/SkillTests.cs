@@ -8,7 +8,7 @@ using Xunit;
 /// </summary>
 public class SkillTests
 {
-	// Sprite ids of Play.B: 3 -> 3, 1 -> 1, 2 -> 2, 6 -> 4, 12 -> 5.
+	// Sprite ids of Play.Mixed: 3 -> 3, 1 -> 1, 2 -> 2, 6 -> 4, 12 -> 5.
 	static readonly int[] ids = { 3, 1, 2, 0, 4, 0, 0, 1, 0, 2, 0, 0, 5, 0, 0, 3 };
 
 	static int[] with(int[] board, params int[] pairs)
@@ -227,7 +227,7 @@ public class SkillTests
 	public void UpgradeAsksTakesTheGoldAndShortensTheCountdown()
 	{
 		string dir = GameHost.NewSaveDir();
-		Saves.Prepare(dir, d => { d.Gold = new AntiCrackNum(5000); Play.Board(d, Play.B); });
+		Saves.Prepare(dir, d => { d.Gold = new AntiCrackNum(5000); Play.PrepareBoard(d, Play.Mixed); });
 		using (GameHost host = new GameHost(dir).Start())
 		{
 			host.Do("tap btnskill", "tap skillitem0/page1/btnuplv");
@@ -307,7 +307,10 @@ public class SkillTests
 /// </summary>
 static class Play
 {
-	public static readonly int[] B = { 3, 1, 2, 0, 6, 0, 0, 1, 0, 2, 0, 0, 12, 0, 0, 3 };
+	/// <summary>
+	/// Heroes, 1s and 2s mixed, with room to swipe.
+	/// </summary>
+	public static readonly int[] Mixed = { 3, 1, 2, 0, 6, 0, 0, 1, 0, 2, 0, 0, 12, 0, 0, 3 };
 
 	/// <summary>
 	/// No swipe left: 3s and 6s side by side.
@@ -317,7 +320,7 @@ static class Play
 	/// <summary>
 	/// The board to resume, next tile 2; the best tile far above it, so no unlock page opens.
 	/// </summary>
-	public static void Board(GameData d, int[] values)
+	public static void PrepareBoard(GameData d, int[] values)
 	{
 		d.HeroMaxValue = new AntiCrackNum(1536);
 		Saves.SetBoard(d, values, 2, 1, 2, 3, 1);
@@ -326,7 +329,7 @@ static class Play
 	public static GameHost Start(Action<GameData> edit, int[] values = null)
 	{
 		string dir = GameHost.NewSaveDir();
-		Saves.Prepare(dir, d => { Board(d, values ?? B); edit(d); });
+		Saves.Prepare(dir, d => { PrepareBoard(d, values ?? Mixed); edit(d); });
 		GameHost host = new GameHost(dir).Start();
 		host.Do("tap btnplay");
 		return host;

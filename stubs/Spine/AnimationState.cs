@@ -3,8 +3,6 @@
 using System.Collections.Generic;
 
 namespace Spine {
-	public delegate void CompleteDelegate(TrackEntry trackEntry);
-
 	public class TrackEntry {
 		internal int trackIndex;
 		internal bool loop;
@@ -14,11 +12,13 @@ namespace Spine {
 		internal TrackEntry next;
 
 		// Raised when this non-looping entry has played for one second.
-		public event CompleteDelegate Complete;
+		public event AnimationState.TrackEntryDelegate Complete;
 		internal void OnComplete() { if (Complete != null) Complete(this); }
 	}
 
 	public class AnimationState {
+		public delegate void TrackEntryDelegate(TrackEntry trackEntry);
+
 		Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) {

@@ -9,7 +9,6 @@ namespace Spine.Unity {
 		MeshRenderer mRenderer;
 
 		public Spine.AnimationState AnimationState { get { return mState; } }
-		public Spine.AnimationState state { get { return mState; } }
 		public Skeleton skeleton { get { return mSkeleton; } }
 
 		// The MeshRenderer on this object, added when first asked for.
