@@ -689,8 +689,8 @@ public class NewBattle : MonoBehaviour
 			}
 			for (int j = 0; j < this.listnews.Count; j++)
 			{
-				List<int> list2 = this.listnews[j];
-				this.newbattle.AddHero(list2[0], list2[1]);
+				List<int> spawn = this.listnews[j];
+				this.newbattle.AddHero(spawn[0], spawn[1]);
 			}
 			if (this.endcallback != null)
 			{
